@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public partial class PrefabLooping : MonoBehaviour
+{
+    public virtual void Start()
+    {
+        // Interval is drawn once, so every burst uses that period; the first fires immediately.
+        InvokeRepeating("Burst", 0f, UnityEngine.Random.Range(intervalMin, intervalMax));
+    }
+
+    public virtual void Burst()
+    {
+        if (!this.gameObject.active) return;
+        GameObject targetPosition = null;
+        Vector3 spawnPosition = this.transform.position;
+        // Each axis is offset independently, so spawns fill a cube of half-width positionFactor.
+        spawnPosition.x += UnityEngine.Random.Range(-positionFactor, positionFactor);
+        spawnPosition.y += UnityEngine.Random.Range(-positionFactor, positionFactor);
+        spawnPosition.z += UnityEngine.Random.Range(-positionFactor, positionFactor);
+        targetPosition = Instantiate(FXLoop, spawnPosition, this.transform.rotation);
+        Destroy(targetPosition.gameObject, killtime);
+    }
+
+    public virtual void Main()
+    {
+    }
+}
