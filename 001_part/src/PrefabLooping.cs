@@ -4,6 +4,9 @@ using UnityEngine;
 [Serializable]
 public partial class PrefabLooping : MonoBehaviour
 {
+    public GameObject FXLoop;
+    public float intervalMin, intervalMax, positionFactor, killtime;
+
     public virtual void Start()
     {
         // Interval is drawn once, so every burst uses that period; the first fires immediately.

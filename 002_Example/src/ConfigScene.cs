@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Xml.Serialization;
 
 /// <summary>
@@ -25,4 +27,23 @@ public class Players
 
 	[XmlElement(ElementName = "player")]
 	public Player player { get; set; }
+}
+
+/// <summary>
+/// The leaderboard XML that SrvControl.DownloadXMLfile saves: every player element of the file.
+/// </summary>
+[XmlRoot(ElementName = "players")]
+public class ConfigScene
+{
+	[XmlElement(ElementName = "player")]
+	public List<Player> players = new List<Player>();
+
+	public static ConfigScene Load(string path)
+	{
+		XmlSerializer serializer = new XmlSerializer(typeof(ConfigScene));
+		using (FileStream stream = new FileStream(path, FileMode.Open))
+		{
+			return serializer.Deserialize(stream) as ConfigScene;
+		}
+	}
 }

@@ -138,7 +138,7 @@ public class GameManager : MonoBehaviour
 			// Clamped to 0..run, so overshooting the target gives 0; for example run 30 and 34
 			// scored gives 0, while 25 scored gives 5.
 			int remainedRun = Mathf.Clamp((GameController.currentRound.run - GameController.runCountOnThisRound), 0, GameController.currentRound.run);
-			if (GameController.currentRound.winCondition == WinningCondition.bothBallAndRun_WithoutTime)//bowling style, 2 points eack ball, 4 points each run, 10 points each wicket 
+			if (GameController.currentRound.winCondition == WinningCondition.runWicketBallAllSatisfy)//bowling style, 2 points eack ball, 4 points each run, 10 points each wicket 
 			{
 				// Example: 12 balls, 5 runs left, 1 wicket, round 3 gives 24 + 20 + 10 + 450 =
 				// 504.

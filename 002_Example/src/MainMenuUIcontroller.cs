@@ -341,7 +341,7 @@ public class MainMenuUIcontroller : MonoBehaviour
 
     void OnFinishRegistrationQuery(RegistrationResponseType serverResponse, string statusDetails, RegisteredUserDetails userDetails)
     {
-        if (serverResponse == RegistrationResponseType.success || serverResponse == RegistrationResponseType.alreadyExists)
+        if (serverResponse == RegistrationResponseType.registered || serverResponse == RegistrationResponseType.alreadyExists)
         {
             PlayerPrefs.SetString("playerName", userDetails.userName);
             PlayerPrefs.SetString("playerMobileNo", userDetails.phoneNumber);

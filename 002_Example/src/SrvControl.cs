@@ -20,6 +20,11 @@ public class LeaderboardEntry
     }
 }
 
+public class Leaderboard
+{
+    public List<LeaderboardEntry> leaderboard = new List<LeaderboardEntry>();
+}
+
 /// <summary>
 /// Fetches the leaderboard from str_url_to_parse and parses it as plain, XML or JSON text by
 /// md_parse.

@@ -35,7 +35,7 @@ public class TweenPosition : MonoBehaviour, ITweens {
 
     void Awake()
     {
-        if (transform_space == TransformMode.world)
+        if (transform_space == TransformMode.normalLocal)
         {
             // Capture space follows transform_space as set before Awake; changing it later makes
             // StopTween write into a different space.
@@ -49,7 +49,7 @@ public class TweenPosition : MonoBehaviour, ITweens {
 
     void setTrans(Vector3 value)
     {
-        if (transform_space == TransformMode.world)
+        if (transform_space == TransformMode.normalLocal)
         {
             transform.localPosition = value;
         }
@@ -62,7 +62,7 @@ public class TweenPosition : MonoBehaviour, ITweens {
     Vector3 getTrans()
     {
         Vector3 v = new Vector3(0, 0, 0);
-        if (transform_space == TransformMode.world)
+        if (transform_space == TransformMode.normalLocal)
         {
             v = transform.localPosition;
         }
@@ -263,7 +263,7 @@ public class TweenPosition : MonoBehaviour, ITweens {
     }
     public void StopTween()
     {
-        if (transform_space == TransformMode.world)
+        if (transform_space == TransformMode.normalLocal)
         {
             transform.localPosition = cachedPosition;
         }

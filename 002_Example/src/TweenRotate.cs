@@ -31,7 +31,7 @@ public class TweenRotate : MonoBehaviour, ITweens {
 
     void Awake()
     {
-        if (transform_space == TransformMode.world)
+        if (transform_space == TransformMode.normalLocal)
         {
             cachedRotation = transform.localRotation;
         }
@@ -44,7 +44,7 @@ public class TweenRotate : MonoBehaviour, ITweens {
 
     void setTrans(Quaternion value)
     {
-        if (transform_space == TransformMode.world)
+        if (transform_space == TransformMode.normalLocal)
         {
             transform.localRotation = value;
         }
@@ -57,7 +57,7 @@ public class TweenRotate : MonoBehaviour, ITweens {
     Quaternion getTrans()
     {
         Quaternion v = new Quaternion();
-        if (transform_space == TransformMode.world)
+        if (transform_space == TransformMode.normalLocal)
         {
             v = transform.localRotation;
         }
@@ -183,7 +183,7 @@ public class TweenRotate : MonoBehaviour, ITweens {
             }
             else
             {
-                if (transform_space == TransformMode.world)
+                if (transform_space == TransformMode.normalLocal)
                 {
                     // When not at the target, the rotation snaps back to the value captured in
                     // Awake.
@@ -334,7 +334,7 @@ public class TweenRotate : MonoBehaviour, ITweens {
     }
     public void StopTween()
     {
-        if (transform_space == TransformMode.world)
+        if (transform_space == TransformMode.normalLocal)
         {
             transform.localRotation = cachedRotation;
         }

@@ -59,7 +59,7 @@ public class TweenScale : MonoBehaviour, ITweens
 	void Awake()
 	{
 		/// saving current value 
-		if (transform_space == TransformMode.trans) {
+		if (transform_space == TransformMode.normalLocal) {
 			// Awake runs before OnEnable sets the scale to from, so this keeps the pre-tween scale
 			// that StopTween restores.
 			cachedScale = transform.localScale;		
@@ -81,7 +81,7 @@ public class TweenScale : MonoBehaviour, ITweens
 	/// </param>
 	private void setTrans(Vector3 value) 
 	{
-		if (transform_space == TransformMode.trans) 
+		if (transform_space == TransformMode.normalLocal) 
 		{
 			transform.localScale = value;		
 		} 
@@ -103,7 +103,7 @@ public class TweenScale : MonoBehaviour, ITweens
 	private Vector3 getTrans() 
 	{
 		Vector3 ret = new Vector3(0,0,0);
-		if (transform_space == TransformMode.trans) 
+		if (transform_space == TransformMode.normalLocal) 
 		{
 			ret = transform.localScale;		
 		} 
@@ -286,9 +286,9 @@ public class TweenScale : MonoBehaviour, ITweens
 			switch (mode)
 			{
 				#region NONE
-				case TweenMode.none: 
+				case TweenMode.once: 
 				{
-					// Nothing clears is_movement_done, so mode none moves to the to value once and
+					// Nothing clears is_movement_done, so mode once moves to the to value once and
 					// then stops.
 					transform.localScale = Vector3.MoveTowards(transform.localScale, to, speed * ft_speed_multiplier * Time.deltaTime);
 					if(V3Equal(transform.localScale, to)==true) 
@@ -367,7 +367,7 @@ public class TweenScale : MonoBehaviour, ITweens
 	// restore the scale saved on awake.
 	public void StopTween()
 	{
-		if (transform_space == TransformMode.trans) 
+		if (transform_space == TransformMode.normalLocal) 
 		{
 			transform.localScale = cachedScale;		
 		} 

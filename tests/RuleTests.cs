@@ -1,0 +1,136 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class ServerReplyParsingTests
+{
+    [Fact]
+    public void CheckReplyGivesNamePhoneAndScore()
+    {
+        RegisteredUserDetails d = CricketUtility.GetUserDetailsOnCheckURL("7,Ava,01812345678,ava@x.com,120");
+        Assert.Equal("Ava", d.userName);
+        Assert.Equal("01812345678", d.phoneNumber);
+        Assert.Equal(120, d.score);
+    }
+
+    [Fact]
+    public void CheckReplyRejectsNoUserAndBadFields()
+    {
+        Assert.Null(CricketUtility.GetUserDetailsOnCheckURL("No user found"));
+        Assert.Null(CricketUtility.GetUserDetailsOnCheckURL("7,Ava2,01812345678,a,120"));
+        Assert.Null(CricketUtility.GetUserDetailsOnCheckURL("7,Ava,01812345678,a,many"));
+    }
+
+    [Fact]
+    public void RegistrationRepliesSetTheirType()
+    {
+        RegistrationResponseType type = RegistrationResponseType.networkError;
+        RegisteredUserDetails d = CricketUtility.GetUserDetailsOnRegistrationURL("Ava,01812345678,ava@x.com", ref type);
+        Assert.Equal(RegistrationResponseType.registered, type);
+        Assert.Equal("Ava", d.userName);
+
+        d = CricketUtility.GetUserDetailsOnRegistrationURL("User exists!!\nBen,01712345678,ben@x.com", ref type);
+        Assert.Equal(RegistrationResponseType.alreadyExists, type);
+        Assert.Equal("01712345678", d.phoneNumber);
+
+        Assert.Null(CricketUtility.GetUserDetailsOnRegistrationURL(string.Empty, ref type));
+        Assert.Equal(RegistrationResponseType.emptyData, type);
+    }
+}
+
+public class LeaderboardFormatTests : EngineTest
+{
+    Leaderboard last;
+
+    List<LeaderboardEntry> Fetch(Mood_Parse format, string body, string users, string userData)
+    {
+        string file = Path.Combine(dataDir, "board.txt");
+        File.WriteAllText(file, body);
+        SrvControl srv = Make<SrvControl>(s => { s.md_parse = format; s.str_sp_users = users; s.str_sp_user_data = userData; s.str_url_to_parse = new System.Uri(file).AbsoluteUri; });
+        Host.Frame();
+        srv.StartGettingLeaderboard((board, ok, msg) => { Assert.True(ok); last = board; });
+        Host.Frame();
+        return last.leaderboard;
+    }
+
+    [Fact]
+    public void PlainFormatUsesBothSeparators()
+    {
+        List<LeaderboardEntry> board = Fetch(Mood_Parse.md_normal, "1.,Ava,0181,30;2.,Ben,0172,20", ";", ",");
+        Assert.Equal(2, board.Count);
+        Assert.Equal("Ben", board[1].name);
+        Assert.Equal(20, board[1].score);
+        Assert.Equal("0181", board[0].phone);
+    }
+
+    [Fact]
+    public void XmlFormatIsParsedAndSavedForConfigScene()
+    {
+        string xml = "<players><player><no>0181</no><name>Ava</name><score>30</score></player><player><no>0172</no><name>Ben</name><score>20</score></player></players>";
+        List<LeaderboardEntry> board = Fetch(Mood_Parse.md_xml, xml, "player", string.Empty);
+        Assert.Equal("Ava", board[0].name);
+        Assert.Equal(20, board[1].score);
+
+        ConfigScene saved = ConfigScene.Load(Path.Combine(dataDir, "data.xml"));
+        Assert.Equal(new[] { "Ava", "Ben" }, saved.players.ConvertAll(p => p.Name));
+        Assert.Equal("0172", saved.players[1].No);
+    }
+
+    [Fact]
+    public void JsonFormatReadsOneFieldALine()
+    {
+        string json = "{\"kiva\": [\n{\n\"name\": \"Ava\",\n\"score\": \"30\",\n\"no\": \"0181\"\n},\n{\n\"name\": \"Ben\",\n\"score\": \"20\",\n\"no\": \"0172\"\n}\n]}";
+        List<LeaderboardEntry> board = Fetch(Mood_Parse.md_json, json, string.Empty, string.Empty);
+        Assert.Equal(2, board.Count);
+        Assert.Equal("Ben", board[1].name);
+        Assert.Equal(30, board[0].score);
+    }
+}
+
+public class TweenModeTests : EngineTest
+{
+    TweenPosition Position(TweenMode mode, float endDelay)
+    {
+        return Make<TweenPosition>(t =>
+        {
+            t.mode = mode; t.from = Vector3.zero; t.to = new Vector3(100, 0, 0);
+            t.delay_from_start = 0f; t.delay_from_end = endDelay;
+            t.OnFinishOnceCycle = new TweenPosition.TweenPositionEvent();
+        });
+    }
+
+    [Fact]
+    public void OnceStopsAtTheTarget()
+    {
+        TweenScale t = Make<TweenScale>(s => { s.mode = TweenMode.once; s.transform_space = TransformMode.normalLocal; s.from = Vector3.one; s.to = new Vector3(2, 2, 2); });
+        Host.Wait(8f);
+        Assert.True(Vector3.Distance(t.transform.localScale, new Vector3(2, 2, 2)) < 0.1f);
+    }
+
+    [Fact]
+    public void LoopJumpsBackToTheStartEachCycle()
+    {
+        TweenPosition t = Position(TweenMode.loop, 0f);
+        int cycles = 0;
+        t.OnFinishOnceCycle.AddListener(() => cycles++);
+        Host.Wait(2.5f);
+        Assert.Equal(1, cycles);
+        Assert.True(t.transform.localPosition.x < 60f);
+        Host.Wait(3f);
+        Assert.True(cycles >= 2);
+    }
+
+    [Fact]
+    public void PingpongKeepsTurningAndPingpongOnceTurnsOnce()
+    {
+        TweenPosition pingpong = Position(TweenMode.pingpong, 0.5f);
+        TweenPosition once = Position(TweenMode.pingpongOnce, 0.5f);
+        Host.Wait(4.2f);
+        Assert.True(pingpong.transform.localPosition.x < 1.01f);
+        Assert.True(once.transform.localPosition.x < 1.01f);
+        Host.Wait(1.3f);
+        Assert.True(pingpong.transform.localPosition.x > 20f);
+        Assert.True(once.transform.localPosition.x < 1.01f);
+    }
+}
