@@ -379,13 +379,12 @@ namespace UnityEngine
             if (o == null) return;
             if (o is GameObject g)
             {
-                foreach (GameObject sub in g.transform.Subtree().ToList())
-                {
-                    bool act = sub.activeInHierarchy;
-                    foreach (Component c in sub.components.ToList()) { if (act) Deactivate(c); if (c.awoken) Call(c, "OnDestroy"); c.destroyed = true; }
-                    sub.destroyed = true;
-                    objects.Remove(sub);
-                }
+                List<GameObject> subtree = g.transform.Subtree().ToList();
+                List<Component> comps = subtree.SelectMany(s => s.components).ToList();
+                foreach (Component c in comps.Where(c => c.gameObject.activeInHierarchy).ToList()) Deactivate(c);
+                foreach (Component c in comps) if (c.awoken) Call(c, "OnDestroy");
+                foreach (Component c in comps) c.destroyed = true;
+                foreach (GameObject sub in subtree) { sub.destroyed = true; objects.Remove(sub); }
                 if (g.transform.parentT != null) g.transform.parentT.children.Remove(g.transform);
             }
             else if (o is Component c)
