@@ -18,8 +18,15 @@ public static class Program
         Host.Frame();
     }
 
-    public static int Main()
+    /// <summary>With --server, the game server stand-in runs in this process and is the game's http_proxy.</summary>
+    public static int Main(string[] args)
     {
+        if (Array.IndexOf(args, "--server") >= 0)
+        {
+            GameServer server = new GameServer(0);
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
+            Console.WriteLine("game server stand-in on 127.0.0.1:" + server.Port);
+        }
         Start();
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
