@@ -14,6 +14,8 @@ public static class Program
         Scenes.Register();
         SocialGraph.AddFriend("2001", "Rafi Ahmed");
         SocialGraph.AddFriend("2002", "Mita Khan");
+        SocialGraph.Scores["2001"] = 120;
+        SocialGraph.Scores["2002"] = 80;
         Host.Start(Scenes.Menu);
         Host.Frame();
     }

@@ -69,7 +69,7 @@ namespace Facebook.Unity
         public static void AddFriend(string id, string name) { Friends.Add(new User { id = id, name = name }); }
         public static void Reset()
         {
-            Friends.Clear(); Scores.Clear(); AppEvents.Clear(); Requests.Clear(); Shares.Clear();
+            Friends.Clear(); Scores.Clear(); AppEvents.Clear(); Requests.Clear(); Shares.Clear(); Example.LogView.Lines.Clear();
             AccessToken.CurrentAccessToken = null; FB.IsInitialized = false;
         }
         internal static User Find(string id) { return id == Me.id ? Me : Friends.FirstOrDefault(f => f.id == id); }
