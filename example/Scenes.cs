@@ -107,6 +107,33 @@ public static class Scenes
         return cam;
     }
 
+    /// <summary>The pitch, on layer 8: the layer the drop-point raycast looks for.</summary>
+    static BoxCollider Pitch()
+    {
+        GameObject pitch = Obj("Pitch");
+        pitch.transform.position = new Vector3(0, 0, 12);
+        pitch.tag = "pitch";
+        pitch.layer = 8;
+        return Box(pitch, new Vector3(3, 0.1f, 16), true);
+    }
+
+    static GameObject Ball(string name)
+    {
+        GameObject ball = Obj(name);
+        ball.tag = "ball";
+        ball.AddComponent<MeshRenderer>();
+        ball.AddComponent<Rigidbody>();
+        Box(ball, new Vector3(0.1f, 0.1f, 0.1f));
+        ball.AddComponent<TrailRenderer>();
+        return ball;
+    }
+
+    /// <summary>Where the ball may land: near left, near right, far left, far right.</summary>
+    static Transform[] DropLimits()
+    {
+        return new[] { Point("NearL", null, -1, 0, 7), Point("NearR", null, 1, 0, 7), Point("FarL", null, -1, 0, 13), Point("FarR", null, 1, 0, 13) };
+    }
+
     /// <summary>The objects Unity keeps across loads, made by whichever scene comes first.</summary>
     static void EnsureKept()
     {
@@ -347,19 +374,10 @@ public static class Scenes
         Camera uiCam = Comp<Camera>("UICamera");
         Transform canvas = UI("HUDCanvas").transform;
 
-        // Pitch and field: the pitch is on layer 8, the layer the drop-point raycast looks for.
-        GameObject pitch = Obj("Pitch");
-        pitch.transform.position = new Vector3(0, 0, 12);
-        pitch.tag = "pitch";
-        pitch.layer = 8;
-        BoxCollider pitchCollider = Box(pitch, new Vector3(3, 0.1f, 16), true);
-
-        GameObject ball = Obj("Ball");
-        ball.tag = "ball";
-        ball.AddComponent<MeshRenderer>();
-        Rigidbody ballBody = ball.AddComponent<Rigidbody>();
-        Box(ball, new Vector3(0.1f, 0.1f, 0.1f));
-        TrailRenderer ballTrail = ball.AddComponent<TrailRenderer>();
+        BoxCollider pitchCollider = Pitch();
+        GameObject ball = Ball("Ball");
+        Rigidbody ballBody = ball.GetComponent<Rigidbody>();
+        TrailRenderer ballTrail = ball.GetComponent<TrailRenderer>();
         ball.AddComponent<BallRotate>();
         ball.AddComponent<CricketBallBounceControl>();
         Comp<BallPhysicsController>("BallPhysics");
@@ -415,10 +433,11 @@ public static class Scenes
         drop.marker = Comp<MarkerRotator>("Marker").transform;
         drop.mask = 1 << 8;
         drop.loader = Img("Loader", canvas).GetComponent<RectTransform>();
-        drop.ballDropLimitNearL = Point("NearL", null, -1, 0, 7);
-        drop.ballDropLimitNearR = Point("NearR", null, 1, 0, 7);
-        drop.ballDropLimitFarL = Point("FarL", null, -1, 0, 13);
-        drop.ballDropLimitFarR = Point("FarR", null, 1, 0, 13);
+        Transform[] limits = DropLimits();
+        drop.ballDropLimitNearL = limits[0];
+        drop.ballDropLimitNearR = limits[1];
+        drop.ballDropLimitFarL = limits[2];
+        drop.ballDropLimitFarR = limits[3];
         drop.touchTrail = gc.touchTrail;
 
         BatsmanMoveController mover = batsman.AddComponent<BatsmanMoveController>();
@@ -559,18 +578,10 @@ public static class Scenes
         Camera uiCam = Comp<Camera>("UICamera");
         Transform canvas = UI("TutorialCanvas").transform;
 
-        GameObject pitch = Obj("Pitch");
-        pitch.transform.position = new Vector3(0, 0, 12);
-        pitch.tag = "pitch";
-        pitch.layer = 8;
-        BoxCollider pitchCollider = Box(pitch, new Vector3(3, 0.1f, 16), true);
-
-        GameObject ball = Obj("CricketBall");
-        ball.tag = "ball";
-        ball.AddComponent<MeshRenderer>();
-        Rigidbody ballBody = ball.AddComponent<Rigidbody>();
-        Box(ball, new Vector3(0.1f, 0.1f, 0.1f));
-        TrailRenderer ballTrail = ball.AddComponent<TrailRenderer>();
+        BoxCollider pitchCollider = Pitch();
+        GameObject ball = Ball("CricketBall");
+        Rigidbody ballBody = ball.GetComponent<Rigidbody>();
+        TrailRenderer ballTrail = ball.GetComponent<TrailRenderer>();
         ball.AddComponent<TutorialBallRotate>();
         ball.AddComponent<TutorialCricketBallShotType>();
 
@@ -616,10 +627,11 @@ public static class Scenes
         drop.marker = Comp<TutorialMarkerRotator>("Marker").transform;
         drop.mask = 1 << 8;
         drop.loader = Img("Loader", canvas).GetComponent<RectTransform>();
-        drop.ballDropLimitNearL = Point("NearL", null, -1, 0, 7);
-        drop.ballDropLimitNearR = Point("NearR", null, 1, 0, 7);
-        drop.ballDropLimitFarL = Point("FarL", null, -1, 0, 13);
-        drop.ballDropLimitFarR = Point("FarR", null, 1, 0, 13);
+        Transform[] limits = DropLimits();
+        drop.ballDropLimitNearL = limits[0];
+        drop.ballDropLimitNearR = limits[1];
+        drop.ballDropLimitFarL = limits[2];
+        drop.ballDropLimitFarR = limits[3];
 
         TutorialBatsmanMoveController mover = batsman.AddComponent<TutorialBatsmanMoveController>();
         mover.batsmanAnim = batsmanAnim;
