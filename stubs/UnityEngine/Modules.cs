@@ -77,7 +77,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Host.Print(Convert.ToString(message)); }
-        public static void LogWarning(object message) { Host.Print("Warning: " + message); }
         public static void LogError(object message) { Host.Print("Error: " + message); }
         public static void LogException(Exception e) { Host.Errors.Add(e); Host.Print("Exception: " + e); }
         public static void Break() { Host.Print("Debug.Break"); }
@@ -175,7 +174,6 @@ namespace UnityEngine
         public Texture mainTexture;
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public void SetFloat(string prop, float value) { floats[prop] = value; }
-        public float GetFloat(string prop) { return floats.TryGetValue(prop, out float v) ? v : 0f; }
     }
     public static class RenderSettings { public static Material skybox = new Material(); }
 
@@ -313,7 +311,6 @@ namespace UnityEngine
         float normalizedTime;
         bool eventsFired;
 
-        public string currentState { get { return current; } }
         public void AddEvent(string state, string method, object arg = null) { events.Add(new KeyValuePair<string, KeyValuePair<string, object>>(state, new KeyValuePair<string, object>(method, arg))); }
         public void Play(string state) { current = state; normalizedTime = 0f; eventsFired = false; }
         public void SetBool(string name, bool v) { parameters[name] = v; }
@@ -358,7 +355,6 @@ namespace UnityEngine
     public static class GUILayout
     {
         public static bool Button(string label) { return Host.PressedLabels.Contains(label); }
-        public static void Label(string text) { }
     }
 
     /// <summary>
@@ -458,7 +454,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction a) { listeners.Add(a); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in listeners.ToList()) a(); }
     }
 }
