@@ -50,6 +50,7 @@ public class TutorialUIController : MonoBehaviour
 
     public void HideLeftRightButtons()
     {
+        StartCoroutine(HideLeftRightButtonSeq(OnHideLeftRightButtons));
     }
 
     void OnHideLeftRightButtons()
@@ -119,6 +120,7 @@ public class TutorialUIController : MonoBehaviour
 
     void StartShowingBallStartPositionSelectButtons()
     {
+        StartCoroutine(PlayAndWaitForAnimation("Show", leftRightButtonAnim, AnimationTypeUI.showHidePosition, 0.98f, OnShowLeftRightButtons));
     }
 
     void OnShowLeftRightButtons()
