@@ -117,6 +117,15 @@ public static class Scenes
         return Box(pitch, new Vector3(3, 0.1f, 16), true);
     }
 
+    /// <summary>What both bowling scenes open with: the cameras looking down the pitch, the pitch, and the ball.</summary>
+    static GameObject BowlingStage(string ballName, out Camera uiCam, out BoxCollider pitchCollider)
+    {
+        MainCamera(new Vector3(0, 5, 24), new Vector3(20, 180, 0));
+        uiCam = Comp<Camera>("UICamera");
+        pitchCollider = Pitch();
+        return Ball(ballName);
+    }
+
     static GameObject Ball(string name)
     {
         GameObject ball = Obj(name);
@@ -280,8 +289,7 @@ public static class Scenes
     {
         EnsureKept();
         Comp<RoundDefinitionManager>("RoundDefinitionManager").allRoundDefinitions = Rounds();
-        Camera cam = MainCamera(new Vector3(-60, 10, -30), Vector3.zero);
-        CameraPosition camPos = cam.gameObject.AddComponent<CameraPosition>();
+        CameraPosition camPos = MainCamera(new Vector3(-60, 10, -30), Vector3.zero).gameObject.AddComponent<CameraPosition>();
         Transform canvas = UI("ProgressionCanvas").transform;
 
         StadiumHightlightController highlight = Comp<StadiumHightlightController>("HighlightController");
@@ -370,12 +378,10 @@ public static class Scenes
     {
         EnsureKept();
         if (GameDebugger.instance == null) Comp<GameDebugger>("GameDebugger");
-        Camera cam = MainCamera(new Vector3(0, 5, 24), new Vector3(20, 180, 0));
-        Camera uiCam = Comp<Camera>("UICamera");
+        Camera uiCam;
+        BoxCollider pitchCollider;
+        GameObject ball = BowlingStage("Ball", out uiCam, out pitchCollider);
         Transform canvas = UI("HUDCanvas").transform;
-
-        BoxCollider pitchCollider = Pitch();
-        GameObject ball = Ball("Ball");
         Rigidbody ballBody = ball.GetComponent<Rigidbody>();
         TrailRenderer ballTrail = ball.GetComponent<TrailRenderer>();
         ball.AddComponent<BallRotate>();
@@ -420,7 +426,7 @@ public static class Scenes
         hud.leftRightButtonAnim = Anim(sides, null);
         hud.leftRightButtonAnim.stateLengths["Show"] = hud.leftRightButtonAnim.stateLengths["Hide"] = 0.5f;
 
-        BallThrowByScript thrower = Comp<BallThrowByScript>("BallThrower");
+        Comp<BallThrowByScript>("BallThrower");
         BallStartPositionSelectController start = Comp<BallStartPositionSelectController>("BallStart");
         start.overTheWicketPos = Point("OverTheWicketPos", null, -0.6f, 2, 20);
         start.roundTheWicketPos = Point("RoundTheWicketPos", null, 0.6f, 2, 20);
@@ -574,12 +580,10 @@ public static class Scenes
     static void BuildTutorial()
     {
         EnsureKept();
-        Camera cam = MainCamera(new Vector3(0, 5, 24), new Vector3(20, 180, 0));
-        Camera uiCam = Comp<Camera>("UICamera");
+        Camera uiCam;
+        BoxCollider pitchCollider;
+        GameObject ball = BowlingStage("CricketBall", out uiCam, out pitchCollider);
         Transform canvas = UI("TutorialCanvas").transform;
-
-        BoxCollider pitchCollider = Pitch();
-        GameObject ball = Ball("CricketBall");
         Rigidbody ballBody = ball.GetComponent<Rigidbody>();
         TrailRenderer ballTrail = ball.GetComponent<TrailRenderer>();
         ball.AddComponent<TutorialBallRotate>();
@@ -615,7 +619,7 @@ public static class Scenes
         GameObject sides = UI("SideButtons", canvas);
         ui.leftRightButtonAnim = Anim(sides, null);
 
-        TutorialBallThrowByScript thrower = Comp<TutorialBallThrowByScript>("BallThrower");
+        Comp<TutorialBallThrowByScript>("BallThrower");
         TutorialBallStartPositionSelectController start = Comp<TutorialBallStartPositionSelectController>("BallStart");
         start.selectLeftRightButtonsPanel = sides;
         start.overTheWicketPos = Point("OverTheWicketPos", null, -0.6f, 2, 20);
