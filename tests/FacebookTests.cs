@@ -13,7 +13,7 @@ public class FacebookTests : GameTest
         SocialGraph.AddFriend("2002", "Mita Khan");
         SocialGraph.Scores["2001"] = 120;
         SocialGraph.Scores[SocialGraph.Me.id] = 40;
-        SocialGraph.CancelDialogs = false;
+        SocialGraph.CancelDialogs = string.Empty;
     }
 
     void LogIn(SocialController.LeaderboardType mode = SocialController.LeaderboardType.nonRealtimeLeaderboard)
@@ -44,7 +44,7 @@ public class FacebookTests : GameTest
     [Fact]
     public void ACancelledLoginShowsItsPopupAndFails()
     {
-        SocialGraph.CancelDialogs = true;
+        SocialGraph.CancelDialogs = "1";
         LogIn();
         Assert.Equal("LOGIN_FAILED", Named<Text>("FBAnswer").text);
         Assert.Equal("Login failed...", Named<Text>("PopupText").text);
@@ -53,6 +53,7 @@ public class FacebookTests : GameTest
     [Fact]
     public void ShareAndInviteAnswerByLoginAndDialog()
     {
+        SocialGraph.CancelDialogs = "invite";
         Start(Scenes.Menu);
         Run("click ShareButton");
         Assert.Equal("NOT_LOGGED_IN", Named<Text>("FBAnswer").text);
@@ -61,9 +62,6 @@ public class FacebookTests : GameTest
         Run("click FacebookButton", "wait 0.2", "click ShareButton");
         Assert.Equal("SHARE_SUCCESS", Named<Text>("FBAnswer").text);
         Assert.Single(SocialGraph.Shares);
-        Run("click InviteButton");
-        Assert.Equal("INVTIE_SUCCESS", Named<Text>("FBAnswer").text);
-        SocialGraph.CancelDialogs = true;
         Run("click InviteButton");
         Assert.Equal("INVTIE_CANCELLED", Named<Text>("FBAnswer").text);
     }

@@ -1,5 +1,5 @@
 // Stand-in for Facebook's Unity SDK (Facebook.Unity). Sign-in is not rebuilt: the login dialog accepts
-// (unless SocialGraph.CancelDialogs is set) and every Graph query is answered from the in-memory SocialGraph.
+// (unless SocialGraph.CancelDialogs names it) and every Graph query is answered from the in-memory SocialGraph.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -62,8 +62,9 @@ namespace Facebook.Unity
         public static readonly List<string> AppEvents = new List<string>();
         public static readonly List<string> Requests = new List<string>();
         public static readonly List<string> Shares = new List<string>();
-        /// <summary>When set (or FB_CANCEL_DIALOGS=1), every dialog is cancelled by the user.</summary>
-        public static bool CancelDialogs = Environment.GetEnvironmentVariable("FB_CANCEL_DIALOGS") == "1";
+        /// <summary>The dialogs the user cancels (FB_CANCEL_DIALOGS): login, share, invite, comma-separated; "1" cancels them all.</summary>
+        public static string CancelDialogs = Environment.GetEnvironmentVariable("FB_CANCEL_DIALOGS") ?? string.Empty;
+        internal static bool Cancels(string dialog) { return CancelDialogs == "1" || CancelDialogs.Split(',').Contains(dialog); }
         public static string PictureUrl { get { return new Uri(Path.Combine(AppContext.BaseDirectory, "blank.png")).AbsoluteUri; } }
 
         public static void AddFriend(string id, string name) { Friends.Add(new User { id = id, name = name }); }
@@ -88,7 +89,7 @@ namespace Facebook.Unity
         static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
             Result r = new Result();
-            if (SocialGraph.CancelDialogs) { r.Cancelled = true; r.ResultDictionary["cancelled"] = true; }
+            if (SocialGraph.Cancels("login")) { r.Cancelled = true; r.ResultDictionary["cancelled"] = true; }
             else
             {
                 IEnumerable<string> had = IsLoggedIn ? AccessToken.CurrentAccessToken.Permissions : new string[0];
@@ -153,7 +154,7 @@ namespace Facebook.Unity
         {
             Result r = new Result();
             if (!IsLoggedIn) r.Error = "The user is not logged in";
-            else if (SocialGraph.CancelDialogs) { r.Cancelled = true; r.ResultDictionary["cancelled"] = true; }
+            else if (SocialGraph.Cancels("invite")) { r.Cancelled = true; r.ResultDictionary["cancelled"] = true; }
             else
             {
                 List<string> chosen = (to ?? SocialGraph.Friends.Select(f => f.id)).Where(id => SocialGraph.Find(id) != null).ToList();
@@ -168,7 +169,7 @@ namespace Facebook.Unity
         {
             Result r = new Result();
             if (!IsLoggedIn) r.Error = "The user is not logged in";
-            else if (SocialGraph.CancelDialogs) { r.Cancelled = true; r.ResultDictionary["cancelled"] = true; }
+            else if (SocialGraph.Cancels("share")) { r.Cancelled = true; r.ResultDictionary["cancelled"] = true; }
             else { SocialGraph.Shares.Add(contentURL + " " + contentTitle); r.ResultDictionary["postId"] = SocialGraph.Me.id + "_" + SocialGraph.Shares.Count; }
             if (callback != null) callback(r);
         }
