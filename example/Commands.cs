@@ -49,7 +49,7 @@ public static class Commands
     {
         GameObject ball = GameObject.FindGameObjectWithTag("ball"), other = GameObject.Find(name);
         if (ball == null || other == null) { Console.WriteLine("nothing to hit: " + name); return; }
-        Host.Meet(ball, other);
+        if (!Host.Meet(ball, other)) Console.WriteLine(name + " meets nothing: its collider is off");
         Host.Frame();
     }
 
@@ -58,5 +58,14 @@ public static class Commands
         Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
         foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>()) Console.WriteLine("  " + t.name + ": " + t.text.Replace(Environment.NewLine, " / "));
         foreach (Button b in UnityEngine.Object.FindObjectsOfType<Button>()) Console.WriteLine("  [" + b.name + "]" + (b.interactable && b.enabled ? string.Empty : " (not interactable)"));
+        foreach (Graphic g in UnityEngine.Object.FindObjectsOfType<Graphic>())
+        {
+            Image i = g as Image;
+            RawImage r = g as RawImage;
+            if (i == null && r == null) continue;
+            UnityEngine.Object picture = i != null ? (UnityEngine.Object)i.sprite : r.texture;
+            Console.WriteLine("  <" + g.name + "> " + (picture == null ? "(none)" : picture.name) + (g.color.Equals(Color.white) ? string.Empty : " " + g.color)
+                + (i != null && i.type == Image.Type.Filled ? " fill " + i.fillAmount.ToString("F2", CultureInfo.InvariantCulture) : string.Empty));
+        }
     }
 }

@@ -183,7 +183,7 @@ public static class Scenes
         MainMenuUIcontroller menu = Comp<MainMenuUIcontroller>("MainMenu", canvas);
         UI_Controller ui = Comp<UI_Controller>("UI_Controller", canvas);
 
-        Btn("PlayButton", canvas, menu.PressPlayButton).gameObject.AddComponent<TweenScale>().to = new Vector3(1.1f, 1.1f, 1.1f);
+        Btn("PlayButton", canvas, menu.PressPlayButton).gameObject.AddComponent<TweenScale>().to = new Vector3(1.2f, 1.2f, 1.2f);
         menu.leaderboardButton = Btn("LeaderboardButton", canvas, menu.PressLeaderboardButton);
         menu.quitButton = Btn("QuitButton", canvas, Application.Quit);
         menu.loader = UI("Loader", canvas, false);
@@ -246,10 +246,11 @@ public static class Scenes
         Scr_Button_Clicks clicks = Comp<Scr_Button_Clicks>("ButtonClicks", canvas);
         loading.ui_back = Img("LoadingBack", canvas);
         loading.ui_loading = Img("LoadingBar", loading.ui_back.transform);
+        loading.ui_loading.type = Image.Type.Filled;
         GameObject spinner = UI("LoadingSpinner", loading.ui_back.transform);
         TweenRotate spin = spinner.AddComponent<TweenRotate>();
         spin.transform_space = TransformMode.rect;
-        spin.to = new Vector3(0, 0, 180);
+        spin.to = new Vector3(0, 0, 175);
         spinner.AddComponent<RotationTween>();
 
         loading.ui_play_tutorial = UI("PlayTutorialChoice", canvas);
@@ -319,8 +320,7 @@ public static class Scenes
         }
 
         highlight.ButtonsPanel = UI("ButtonsPanel", canvas);
-        Anim(highlight.ButtonsPanel, null);
-        Btn("MatchesButton", highlight.ButtonsPanel.transform, highlight.GoToTargetBriefScene);
+        Anim(highlight.ButtonsPanel, null).activeWhile["Show"] = Btn("MatchesButton", highlight.ButtonsPanel.transform, highlight.GoToTargetBriefScene, false).gameObject;
         highlight.BGImage = Img("MatchesBG", canvas);
         Anim(highlight.BGImage.gameObject, null);
         matches.BGImage = highlight.BGImage.gameObject;
@@ -403,8 +403,8 @@ public static class Scenes
         gc.trailOfTheBall = ballTrail;
         gc.batsmanAnim = batsmanAnim;
         gc.touchTrail = Comp<TrailRenderer>("TouchTrail");
-        gc.appearSplash = UI("AppearSplash", canvas);
-        gc.disAppearSplash = UI("DisappearSplash", canvas);
+        gc.appearSplash = UI("AppearSplash", canvas, false);
+        gc.disAppearSplash = UI("DisappearSplash", canvas, false);
         Comp<GameManager>("GameManager").allBatColliders = new[] { bat };
 
         AIcontroller ai = Comp<AIcontroller>("AI");
@@ -439,6 +439,7 @@ public static class Scenes
         drop.marker = Comp<MarkerRotator>("Marker").transform;
         drop.mask = 1 << 8;
         drop.loader = Img("Loader", canvas).GetComponent<RectTransform>();
+        drop.loader.GetComponent<Image>().type = Image.Type.Filled;
         Transform[] limits = DropLimits();
         drop.ballDropLimitNearL = limits[0];
         drop.ballDropLimitNearR = limits[1];
@@ -470,8 +471,10 @@ public static class Scenes
         Comp<TimeController>("Time");
         PauseResumeController pause = Comp<PauseResumeController>("PauseResume");
         pause.rigidbodyTrackList = new[] { ballBody };
-        hud.pauseMenu_BTN = Btn("PauseButton", canvas, pause.PauseGame);
-        Btn("ResumeButton", canvas, pause.ResumeGame);
+        GameObject pausePanel = UI("PausePanel", canvas, false);
+        hud.pauseMenu_BTN = Btn("PauseButton", canvas, () => pausePanel.SetActive(true));
+        hud.pauseMenu_BTN.onClick.AddListener(pause.PauseGame);
+        Btn("ResumeButton", pausePanel.transform, () => pausePanel.SetActive(false)).onClick.AddListener(pause.ResumeGame);
         BallFollowCameraController follow = Comp<BallFollowCameraController>("CameraFollow");
         follow.zDist = 4;
         follow.ballFollowSpeed = 10;
@@ -631,6 +634,7 @@ public static class Scenes
         drop.marker = Comp<TutorialMarkerRotator>("Marker").transform;
         drop.mask = 1 << 8;
         drop.loader = Img("Loader", canvas).GetComponent<RectTransform>();
+        drop.loader.GetComponent<Image>().type = Image.Type.Filled;
         Transform[] limits = DropLimits();
         drop.ballDropLimitNearL = limits[0];
         drop.ballDropLimitNearR = limits[1];

@@ -11,6 +11,8 @@ public class MenuSceneTests : GameTest
         Start(Scenes.Menu);
         Run("click PlayButton");
         Assert.True(Active("RegistrationPanel"));
+        Run("click OkArrowButton");
+        Assert.False(Active("PlayTutorialChoice") || Active("TutorialPanel"));
 
         PlayerPrefs.SetString("playerName", "Rahim");
         PlayerPrefs.SetString("playerMobileNo", "01812345678");
@@ -41,6 +43,12 @@ public class LoadingSceneTests : GameTest
         Run("wait 1.5");
         Assert.InRange(bar.fillAmount, 0.01f, 0.99f);
         Assert.StartsWith("fact", Named<Image>("FactImage").sprite.name);
+        System.IO.TextWriter console = System.Console.Out, shown = new System.IO.StringWriter();
+        System.Console.SetOut(shown);
+        Run("show");
+        System.Console.SetOut(console);
+        Assert.Contains("<LoadingBar> (none) fill 0.", shown.ToString());
+        Assert.Contains("<FactImage> fact", shown.ToString());
         Run("wait 12");
         Assert.True(Active("TutorialPanel"));
         Assert.False(Active("PlayTutorialChoice"));
@@ -63,6 +71,7 @@ public class ProgressionSceneTests : GameTest
         for (int i = 1; i <= 5; i++) PlayerPrefs.SetString("Round" + i + "-WINKEY", "WON");
         PlayerPrefs.SetInt("Round2-Score", 400);
         Start(Scenes.Progression);
+        Assert.False(Active("MatchesButton"));
         Run("wait 1.2");
         Assert.Equal(400, GameController.allRounds[1].thisRoundScore);
         Assert.Equal(Color.white, Named<RectTransform>("Stadium2").transform.Find("Stadium").GetComponent<Image>().color);
@@ -87,7 +96,7 @@ public class ProgressionSceneTests : GameTest
         float x = Camera.main.transform.position.x;
         Run("down 600 300", "move 650 300", "move 700 300", "up");
         Assert.True(Camera.main.transform.position.x < x - 1f);
-        Assert.Equal(false, Named<Animator>("ButtonsPanel").parameters["Show"]);
+        Assert.False(Active("MatchesButton"));
         Run("click HomeButton");
         Assert.Equal(Scenes.Menu, Scene);
     }
@@ -142,13 +151,15 @@ public class GameplaySceneTests : GameTest
         GameController before = GameController.instance;
         Run("wait 1.5");
         Assert.NotSame(before, GameController.instance);
+        Assert.False(Active("AppearSplash") || Active("DisappearSplash"));
     }
 
     [Fact]
-    public void HittingTheStumpsTakesAWicketAndTheStumpsFall()
+    public void HittingTheStumpsPastASwitchedOffPitchTakesAWicketAndTheStumpsFall()
     {
         StartGameplay(0);
-        Run("hit Stumps");
+        GameController.instance.pitchCollider.enabled = false;
+        Run("hit Pitch", "hit Stumps");
         Assert.Equal(1, GameController.wicketLostCountOnThisRound);
         Assert.Equal("Bowled Out!!", Named<Text>("StatusText").text);
         Assert.All(StampControl.instance.stampParts, p => Assert.True(!p.isKinematic && p.useGravity));
@@ -169,21 +180,32 @@ public class GameplaySceneTests : GameTest
     }
 
     [Fact]
-    public void PauseFreezesAndResumeRestores()
+    public void PauseAtTheStartInTheFlightAndInTheBallsTimerThenResumeCarriesOn()
     {
-        StartGameplay(0);
-        Rigidbody ball = GameObject.FindGameObjectWithTag("ball").GetComponent<Rigidbody>();
-        ball.isKinematic = false;
-        ball.velocity = new Vector3(0, 0, -3);
-        TimeController.instance.SlowDownTime();
+        StartGameplay(2);
         Run("click PauseButton");
-        Assert.True(PauseResumeController.IsGamePaused);
+        Assert.True(PauseResumeController.IsGamePaused && Active("PausePanel"));
+        Run("click ResumeButton");
+        Assert.False(PauseResumeController.IsGamePaused || Active("PausePanel"));
+        Assert.Equal(1f, Time.timeScale);
+
+        Run("click OverTheWicketButton", "wait 1", "down 640 360", "wait 5", "up", "down 100 360", "wait 2.5", "click PauseButton");
         Assert.Equal(0f, Time.timeScale);
-        Assert.Equal(Vector3.zero, ball.velocity);
         Run("click ResumeButton");
         Assert.Equal(0.2f, Time.timeScale);
-        Assert.Equal(new Vector3(0, 0, -3), ball.velocity);
-        Assert.False(ball.isKinematic);
+        Assert.False(Active("PausePanel"));
+
+        Run("move 400 450", "move 600 650", "up", "wait 1");
+        Rigidbody ball = GameObject.FindGameObjectWithTag("ball").GetComponent<Rigidbody>();
+        Vector3 velocity = ball.velocity;
+        Assert.NotEqual(Vector3.zero, velocity);
+        Run("click PauseButton", "wait 10");
+        Assert.Equal(Vector3.zero, ball.velocity);
+        Assert.Equal(0, GameController.ballOnThisRoundCount);
+        Run("click ResumeButton");
+        Assert.Equal(velocity, ball.velocity);
+        Run("wait 8");
+        Assert.Equal(1, GameController.ballOnThisRoundCount);
     }
 
     [Fact]
@@ -285,4 +307,31 @@ public class PresentationTests : GameTest
         Run("wait 0.1");
         Assert.True(Named<TweenColor>("NewsAlert").enabled && Named<TweenScale>("NewsAlert").enabled);
     }
+
+    [Fact]
+    public void TheLoadingSpinnerLoopsAndTheMenuPlayButtonPulses()
+    {
+        Start(Scenes.Loading);
+        Transform spinner = Named<TweenRotate>("LoadingSpinner").transform;
+        bool turned = false, looped = false;
+        for (int i = 0; i < 50 && spinner.gameObject.activeInHierarchy; i++)
+        {
+            Run("wait 0.1");
+            turned |= spinner.localRotation.eulerAngles.z > 165f;
+            looped |= turned && spinner.localRotation.eulerAngles.z < 10f;
+        }
+        Assert.True(looped);
+
+        Start(Scenes.Menu);
+        Transform play = Named<TweenScale>("PlayButton").transform;
+        bool grown = false, shrunk = false;
+        for (int i = 0; i < 30; i++)
+        {
+            Run("wait 0.1");
+            grown |= play.localScale.x > 1.12f;
+            shrunk |= grown && play.localScale.x < 1.08f;
+        }
+        Assert.True(shrunk);
+    }
 }
+

@@ -455,8 +455,7 @@ namespace UnityEngine
             frameCount++;
             Time.Advance();
             List<Component> comps = SceneComponents().ToList();
-            foreach (Component c in comps)
-                if (!c.started && c.awoken && c.IsEnabled && !c.destroyed && c.gameObject.activeInHierarchy) { c.started = true; Call(c, "Start"); }
+            StartNew(comps);
             foreach (Component c in comps)
                 if (c.started && c.IsEnabled && !c.destroyed && c.gameObject.activeInHierarchy) Call(c, "Update");
             foreach (Coroutine co in coroutines.ToList())
@@ -475,6 +474,12 @@ namespace UnityEngine
                 if (Time.time >= d.Value) { pendingDestroys.Remove(d); DestroyNow(d.Key); }
             Input.EndFrame();
             SceneManagement.SceneManager.LoadPending();
+        }
+
+        internal static void StartNew(List<Component> comps)
+        {
+            foreach (Component c in comps)
+                if (!c.started && c.awoken && c.IsEnabled && !c.destroyed && c.gameObject.activeInHierarchy) { c.started = true; Call(c, "Start"); }
         }
 
         internal static void Reset()

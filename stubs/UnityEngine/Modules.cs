@@ -307,6 +307,8 @@ namespace UnityEngine
         public readonly Dictionary<string, float> stateLengths = new Dictionary<string, float>();
         public readonly List<KeyValuePair<string, KeyValuePair<string, object>>> events = new List<KeyValuePair<string, KeyValuePair<string, object>>>();
         public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        /// <summary>Objects a clip shows only while a bool parameter is true (the clip's curve on their active flag).</summary>
+        public readonly Dictionary<string, GameObject> activeWhile = new Dictionary<string, GameObject>();
         string current;
         float normalizedTime;
         bool eventsFired;
@@ -321,6 +323,7 @@ namespace UnityEngine
         internal override void EngineEnable() { if (defaultState != null) Play(defaultState); }
         internal override void EngineTick()
         {
+            foreach (var shown in activeWhile) shown.Value.SetActive(parameters.TryGetValue(shown.Key, out object on) && true.Equals(on));
             if (current == null || !gameObject.activeInHierarchy) return;
             normalizedTime += Time.deltaTime / (stateLengths.TryGetValue(current, out float len) ? len : 1f);
             if (normalizedTime >= 1f && !eventsFired)
@@ -412,12 +415,17 @@ namespace UnityEngine
         public static void Key(KeyCode key) { Input.keys.Add(key); }
         public static void PressGui(string label) { PressedLabels.Add(label); }
 
-        /// <summary>The host's physics: both objects' scripts hear of the meeting, as triggers and as a collision.</summary>
-        public static void Meet(GameObject a, GameObject b)
+        /// <summary>
+        /// The host's physics: both objects' scripts hear of the meeting, as triggers and as a collision;
+        /// false, and nothing is sent, when either is inactive or has no enabled collider.
+        /// </summary>
+        public static bool Meet(GameObject a, GameObject b)
         {
             Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
+            if (ca == null || cb == null || !ca.enabled || !cb.enabled || !a.activeInHierarchy || !b.activeInHierarchy) return false;
             b.SendMessage("OnTriggerEnter", ca); a.SendMessage("OnTriggerEnter", cb);
             b.SendMessage("OnCollisionEnter", new Collision { collider = ca }); a.SendMessage("OnCollisionEnter", new Collision { collider = cb });
+            return true;
         }
 
         public static IEnumerable<GameObject> ActiveObjects { get { return Engine.objects.Where(g => g.activeInHierarchy).ToList(); } }
@@ -463,7 +471,13 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour { public Color color = Color.white; }
     public class MaskableGraphic : Graphic { }
     public class Text : MaskableGraphic { public string text = string.Empty; }
-    public class Image : MaskableGraphic { public Sprite sprite; public float fillAmount = 1f; }
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public Type type;
+        public Sprite sprite;
+        public float fillAmount = 1f;
+    }
     public class RawImage : MaskableGraphic { public Texture texture; }
     public class Button : Behaviour
     {
@@ -507,6 +521,8 @@ namespace UnityEngine.SceneManagement
             int index = Host.SceneOrder.IndexOf(name);
             foreach (Component c in kept.SelectMany(g => g.transform.Subtree()).Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList())
                 Engine.Call(c, "OnLevelWasLoaded", index);
+            // As in Unity, the loaded scene has started before any input reaches it.
+            Engine.StartNew(Engine.SceneComponents().ToList());
         }
     }
 }
