@@ -137,6 +137,14 @@ public static class Scenes
         return ball;
     }
 
+    /// <summary>The drop point's hold loader: a filled Image.</summary>
+    static RectTransform Loader(Transform canvas)
+    {
+        Image loader = Img("Loader", canvas);
+        loader.type = Image.Type.Filled;
+        return loader.GetComponent<RectTransform>();
+    }
+
     /// <summary>Where the ball may land: near left, near right, far left, far right.</summary>
     static Transform[] DropLimits()
     {
@@ -438,8 +446,7 @@ public static class Scenes
         BallDropPointCalculationController drop = Comp<BallDropPointCalculationController>("DropPoint");
         drop.marker = Comp<MarkerRotator>("Marker").transform;
         drop.mask = 1 << 8;
-        drop.loader = Img("Loader", canvas).GetComponent<RectTransform>();
-        drop.loader.GetComponent<Image>().type = Image.Type.Filled;
+        drop.loader = Loader(canvas);
         Transform[] limits = DropLimits();
         drop.ballDropLimitNearL = limits[0];
         drop.ballDropLimitNearR = limits[1];
@@ -633,8 +640,7 @@ public static class Scenes
         TutorialBallDropPointCalculationController drop = Comp<TutorialBallDropPointCalculationController>("DropPoint");
         drop.marker = Comp<TutorialMarkerRotator>("Marker").transform;
         drop.mask = 1 << 8;
-        drop.loader = Img("Loader", canvas).GetComponent<RectTransform>();
-        drop.loader.GetComponent<Image>().type = Image.Type.Filled;
+        drop.loader = Loader(canvas);
         Transform[] limits = DropLimits();
         drop.ballDropLimitNearL = limits[0];
         drop.ballDropLimitNearR = limits[1];
