@@ -19,6 +19,12 @@ public class GameRuleTests : GameTest
     }
 
     [Fact]
+    public void SpinLerpSpreadsTheValuesOverTheWholeInterpolatorRange()
+    {
+        Assert.Equal(5f, CricketExtensions.LerpSWT(0f, 1f, 0f, 10f, 0.5f));
+    }
+
+    [Fact]
     public void OnlyABallWithoutABounceOrAWideIsCountedAndOversAreWhole()
     {
         StartGameplay(2);

@@ -20,6 +20,7 @@ public class ServerReplyParsingTests
         Assert.Null(CricketUtility.GetUserDetailsOnCheckURL("No user found"));
         Assert.Null(CricketUtility.GetUserDetailsOnCheckURL("7,Ava2,01812345678,a,120"));
         Assert.Null(CricketUtility.GetUserDetailsOnCheckURL("7,Ava,01812345678,a,many"));
+        Assert.Null(CricketUtility.GetUserDetailsOnCheckURL("Server busy"));
     }
 
     [Fact]
@@ -42,6 +43,7 @@ public class ServerReplyParsingTests
 public class LeaderboardFormatTests : EngineTest
 {
     Leaderboard last;
+    int reports;
 
     List<LeaderboardEntry> Fetch(Mood_Parse format, string body, string users, string userData)
     {
@@ -49,7 +51,7 @@ public class LeaderboardFormatTests : EngineTest
         File.WriteAllText(file, body);
         SrvControl srv = Make<SrvControl>(s => { s.md_parse = format; s.str_sp_users = users; s.str_sp_user_data = userData; s.str_url_to_parse = new System.Uri(file).AbsoluteUri; });
         Host.Frame();
-        srv.StartGettingLeaderboard((board, ok, msg) => { Assert.True(ok); last = board; });
+        srv.StartGettingLeaderboard((board, ok, msg) => { Assert.True(ok); last = board; reports++; });
         Host.Frame();
         return last.leaderboard;
     }
@@ -57,11 +59,10 @@ public class LeaderboardFormatTests : EngineTest
     [Fact]
     public void PlainFormatUsesBothSeparators()
     {
-        List<LeaderboardEntry> board = Fetch(Mood_Parse.md_normal, "1.,Ava,0181,30;2.,Ben,0172,20", ";", ",");
+        List<LeaderboardEntry> board = Fetch(Mood_Parse.md_normal, "1.,Ava,30;2.,Ben,20", ";", ",");
         Assert.Equal(2, board.Count);
         Assert.Equal("Ben", board[1].name);
         Assert.Equal(20, board[1].score);
-        Assert.Equal("0181", board[0].phone);
     }
 
     [Fact]
@@ -83,6 +84,7 @@ public class LeaderboardFormatTests : EngineTest
         string json = "{\"kiva\": [\n{\n\"name\": \"Ava\",\n\"score\": \"30\",\n\"no\": \"0181\"\n},\n{\n\"name\": \"Ben\",\n\"score\": \"20\",\n\"no\": \"0172\"\n}\n]}";
         List<LeaderboardEntry> board = Fetch(Mood_Parse.md_json, json, string.Empty, string.Empty);
         Assert.Equal(2, board.Count);
+        Assert.Equal(1, reports);
         Assert.Equal("Ben", board[1].name);
         Assert.Equal(30, board[0].score);
     }

@@ -70,6 +70,16 @@ public class ServerTests : GameTest, IDisposable
         Run("click LeaderboardButton", "wait 0.1");
         Assert.Equal("1 Nadia", Named<Text>("Name1").text);
         Assert.Equal("300", Named<Text>("Score2").text);
+        Assert.Equal(string.Empty, Named<Text>("Name3").text);
+    }
+
+    [Fact]
+    public void WithTheServerStoppedTheLeaderboardLoaderCloses()
+    {
+        server.Stop();
+        Start(Scenes.Menu);
+        Run("click LeaderboardButton", "wait 0.1");
+        Assert.False(Active("Loader"));
     }
 
     [Fact]

@@ -28,9 +28,9 @@ public static class CricketExtensions
     {
         currentInterpolator = Mathf.Clamp(currentInterpolator, minInterpolator, maxInterpolator);
 
-        // Scales by half the value range per interpolator unit, then clamps. For example, 0..2 to
+        // Maps the interpolator range onto the value range, then clamps. For example, 0..2 to
         // 0..10 at 1 gives 5.
-        float lerpedValue = minValue + ((maxValue - minValue) / 2) * (currentInterpolator - minInterpolator);
+        float lerpedValue = minValue + ((maxValue - minValue) / (maxInterpolator - minInterpolator)) * (currentInterpolator - minInterpolator);
         //clamp it between max and min
         lerpedValue = Mathf.Clamp(lerpedValue, minValue, maxValue);
 

@@ -43,8 +43,7 @@ public class CricketUtility : MonoBehaviour
         bool dataIsValid = true;
 
         string[] dataChunks = Regex.Split(serverResponse, ",");
-        // A shorter reply skips the checks and returns empty details unless it contains "No user
-        // found".
+        // A shorter reply is not valid.
         if (dataChunks.Length > 4)
         {
             userDetails.userName = dataChunks[1];
@@ -65,6 +64,10 @@ public class CricketUtility : MonoBehaviour
             {
                 dataIsValid = false;
             }
+        }
+        else
+        {
+            dataIsValid = false;
         }
 
         if (serverResponse.Contains("No user found"))

@@ -274,7 +274,7 @@ public class MainMenuUIcontroller : MonoBehaviour
 
     void OnCheckUserExistanceWhileRegistration(CheckUserStatus status, string statusStr, RegisteredUserDetails userDetails)
     {
-        if (status == CheckUserStatus.userFound)//alrady exsted, save it in local storage
+        if (status == CheckUserStatus.userFound && userDetails != null)//alrady exsted, save it in local storage
         {
             PlayerPrefs.SetString("playerName", userDetails.userName);
             PlayerPrefs.SetString("playerMobileNo", userDetails.phoneNumber);
@@ -293,7 +293,7 @@ public class MainMenuUIcontroller : MonoBehaviour
             networkErrorNotif.SetActive(true);
             Invoke("LoadLoadingSceneNowNetError", 4f);
         }
-        else//no such user, do registration
+        else//no such user or no valid details, do registration
         {
             string urlToRegister = "http://game-server.example/api/user/" + userNameRegistration.text
                                     + "/" + CricketUtility.GetTrimmedMobileNumber(userMobileNoRegistration.text) + "/" +
@@ -439,6 +439,8 @@ public class MainMenuUIcontroller : MonoBehaviour
 	
 	void OnApplicationPause(bool isPaused)
 	{
+		if(!isPaused)
+			return;
 		if(GoogleAnalyticsV4.instance!=null)
 		{
 			GoogleAnalyticsV4.instance.LogEvent("CurrentLevel", "LevelPlayed", "Levels", GameManager.GetCurrentRoundNumber());

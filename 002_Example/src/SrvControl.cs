@@ -113,14 +113,14 @@ public class SrvControl : MonoBehaviour
         {
             LeaderboardEntry entry = new LeaderboardEntry();
             //Now Parse the Name
-            string pattern_name = @"(?<=name"": "")(.*)(?="",)";
+            string pattern_name = @"(?<=name"": "")(.*)(?="")";
             string input_txt_name = line;
             foreach (Match m_name in Regex.Matches(input_txt_name, pattern_name))
             {
                 entry.name = m_name.Value;
             }
             //Now Parse the No
-            string pattern_no = @"(?<=no"": "")(.*)(?="",)";
+            string pattern_no = @"(?<=no"": "")(.*)(?="")";
             string input_txt_no = line;
             foreach (Match m_no in Regex.Matches(input_txt_no, pattern_no))
             {
@@ -128,7 +128,7 @@ public class SrvControl : MonoBehaviour
             }
 
             //Now Parse the Score
-            string pattern_score = @"(?<=score"": "")(.*)(?="",)";
+            string pattern_score = @"(?<=score"": "")(.*)(?="")";
             string input_txt_score = line;
             foreach (Match m_score in Regex.Matches(input_txt_score, pattern_score))
             {
@@ -137,11 +137,10 @@ public class SrvControl : MonoBehaviour
             }
 
             ldb.leaderboard.Add(entry);
-            // Fires once per parsed entry, so the callback runs several times with a growing list.
-            if (savedAction != null)
-            {
-                savedAction(ldb, true, "Success!");
-            }
+        }
+        if (savedAction != null)
+        {
+            savedAction(ldb, true, "Success!");
         }
     }
 
@@ -151,12 +150,11 @@ public class SrvControl : MonoBehaviour
         ldb.leaderboard.Clear();
         string para = @"</"+str_sp_users+">";
         string[] lines_data_packets = System.Text.RegularExpressions.Regex.Split(webOutput, para);
-        // Counts down so the loop stops after the split length; the trailing chunk after the last
-        // closing tag still becomes an entry.
+        // Counts down so the loop stops before the trailing chunk after the last closing tag.
         int Kalam_length = lines_data_packets.Length;
         foreach (string line in lines_data_packets)
         {
-            if ((Kalam_length-- )<= 0)
+            if ((--Kalam_length)<= 0)
             {
                 break;
             }
@@ -206,8 +204,7 @@ public class SrvControl : MonoBehaviour
 		}
 	}
     /// <summary>
-    /// Nothing is parsed or reported when no callback is set, and a failed request never calls
-    /// back.
+    /// Nothing is parsed or reported when no callback is set; a failed request reports its error.
     /// </summary>
     private IEnumerator StartGettingData(string urlArg)
     {
@@ -238,6 +235,10 @@ public class SrvControl : MonoBehaviour
                 }
             }
         }
+        else if (savedAction != null)
+        {
+            savedAction(ldb, false, www.error);
+        }
     }
 
 //--------------------------------------------------------
@@ -255,8 +256,8 @@ public class SrvControl : MonoBehaviour
         else
         {
             ldb.leaderboard.Clear();
-            // Each segment must split into at least four fields; index 0 is the number and is
-            // skipped, and shorter segments throw.
+            // Each segment must split into at least three fields: number, name and score; index 0
+            // is the number and is skipped, and shorter segments throw.
             string[] res_str = System.Text.RegularExpressions.Regex.Split(str_complete_text, str_sp_users);
             
             foreach (string str_split_first in res_str)
@@ -265,10 +266,8 @@ public class SrvControl : MonoBehaviour
                 LeaderboardEntry entry = new LeaderboardEntry();
                 //--For Name 1
                 entry.name = res[1];
-                //--For No 1
-                entry.phone = res[2];
                 //--For Score 1
-                int.TryParse(res[3].ToString(), out entry.score);
+                int.TryParse(res[2].ToString(), out entry.score);
 
                 ldb.leaderboard.Add(entry);
             }

@@ -59,11 +59,12 @@ public class TutorialGameManager : MonoBehaviour
 
 
     /// <summary>
-    /// Unity also calls this on resume, so the events can be sent twice in one pause and resume
-    /// cycle.
+    /// Unity also calls this on resume; the events are sent on pause only.
     /// </summary>
-    void OnApplicationPause()
+    void OnApplicationPause(bool isPaused)
     {
+        if (!isPaused)
+            return;
 
         if (GoogleAnalyticsV4.instance != null)
         {

@@ -110,8 +110,8 @@ public class GameServer
         if (format == "xml")
             return "<players>\n" + string.Concat(best.Select(u => "<player><no>" + WebUtility.HtmlEncode(u.phone) + "</no><name>" + WebUtility.HtmlEncode(u.name) + "</name><score>" + u.score + "</score></player>\n")) + "</players>";
         if (format == "json")
-            return "{\"kiva\": [\n" + string.Join(",\n", best.Select(u => "{\n\"name\": \"" + u.name + "\",\n\"score\": \"" + u.score + "\",\n\"no\": \"" + u.phone + "\"\n}")) + "\n]}";
-        return string.Join(";", best.Select((u, i) => (i + 1) + ".," + u.name + "," + u.phone + "," + u.score));
+            return "{\"kiva\": [\n" + string.Join(",\n", best.Select(u => "{\n\"no\": \"" + u.phone + "\",\n\"name\": \"" + u.name + "\",\n\"score\": \"" + u.score + "\"\n}")) + "\n]}";
+        return string.Join(";", best.Select((u, i) => (i + 1) + ".," + u.name + "," + u.score));
     }
 
     public static void Main(string[] args)
