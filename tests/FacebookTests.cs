@@ -41,6 +41,18 @@ public class FacebookTests : GameTest
         Assert.Equal(40, PlayerPrefs.GetInt("HighScoreFB"));
     }
 
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ThePlayersScoreIsFetchedWithNoFriendsAndPastAFriendsFailedPicture(bool noFriends)
+    {
+        if (noFriends) SocialGraph.Friends.Clear();
+        else SocialGraph.Friends[0].picture = new System.Uri(System.IO.Path.Combine(dataDir, "missing.png")).AbsoluteUri;
+        LogIn();
+        Assert.Equal(40, SocialPropertyManager.instance.player.score);
+        Assert.All(SocialPropertyManager.instance.friends, f => Assert.NotNull(f.profilePic));
+    }
+
     [Fact]
     public void ACancelledLoginShowsItsPopupAndFails()
     {
@@ -79,6 +91,16 @@ public class FacebookTests : GameTest
         Run("wait 4.5");
         Assert.Equal(95, SocialGraph.Scores[SocialGraph.Me.id]);
         Assert.Contains("publish_actions", AccessToken.CurrentAccessToken.Permissions);
+    }
+
+    [Fact]
+    public void APostThatWaitsForThePublishPromptStillRunsItsCallback()
+    {
+        LogIn();
+        int posted = -1;
+        FBShare.PostScore(70, () => posted = SocialGraph.Scores[SocialGraph.Me.id]);
+        Run("wait 4.5");
+        Assert.Equal(70, posted);
     }
 
     [Fact]

@@ -22,6 +22,23 @@ public class MenuSceneTests : GameTest
     }
 
     [Fact]
+    public void CopiesOfKeptObjectsThatTheirScenesMakeAgainGoAndLeaveTheKeptOnes()
+    {
+        Start(Scenes.Menu);
+        SocialController social = SocialController.instance;
+        SocialPropertyManager properties = SocialPropertyManager.instance;
+        GameDebugger debugger = new GameObject("GameDebugger").AddComponent<GameDebugger>();
+        GameObject again = new GameObject("SocialController");
+        again.AddComponent<SocialController>();
+        again.AddComponent<SocialPropertyManager>();
+        new GameObject("GameDebugger").AddComponent<GameDebugger>();
+        Run("wait 0.1");
+        Assert.Same(social, Object.FindObjectsOfType<SocialController>().Single());
+        Assert.Same(properties, SocialPropertyManager.instance);
+        Assert.Same(debugger, Object.FindObjectsOfType<GameDebugger>().Single());
+    }
+
+    [Fact]
     public void KeyUClearsPrefsAndEscapeQuits()
     {
         PlayerPrefs.SetString("playerName", "Rahim");

@@ -164,11 +164,15 @@ public static class FBGraph {
 		// The list and both counters are reset before any image is requested, so the count starts
 		// from zero for this batch.
 		SocialPropertyManager.instance.friends.Clear ();
-		// The scores query fires only when processRecord reaches this count, that is, once every
-		// friend picture has loaded within two tries. An empty list starts no loads, so scores are
-		// never requested on that path.
+		// The scores query fires when processRecord reaches this count, that is, once every
+		// friend picture has loaded or failed twice; an empty list goes on to the scores at once.
 		totalRecord = friendObjectsList.Count;
 		processRecord = 0;
+		if(totalRecord == 0)
+		{
+			SocialController.instance.UpdateGUI(SocialController.FBdataUpdateType.friendsDetailsWithoutScore);
+			FB.API("/app/scores?fields=score,user.limit("+SocialController.instance.scoreQueryMaxFriendNumber+")", HttpMethod.GET, GetScoresCallbackSequental);
+		}
 		//create friends using the friendList count
 		foreach (object entry in friendObjectsList) {
 			SocialIdentity friendIdentity = new SocialIdentity();
@@ -226,14 +230,15 @@ public static class FBGraph {
 						if(pictureTexture2 != null)
 						{
 							idTrail2.profilePic = pictureTexture2;
-							processRecord++;
-							if(processRecord == totalRecord)
-							{
-								SocialController.instance.UpdateGUI(SocialController.FBdataUpdateType.friendsDetailsWithoutScore);
-								//Go on to the scores
-								string query = "/app/scores?fields=score,user.limit("+SocialController.instance.scoreQueryMaxFriendNumber+")";
-								FB.API(query, HttpMethod.GET, GetScoresCallbackSequental);// get score of users and their friends
-							}
+						}
+						// A picture that failed twice still counts; the scores phase tries it again by ID.
+						processRecord++;
+						if(processRecord == totalRecord)
+						{
+							SocialController.instance.UpdateGUI(SocialController.FBdataUpdateType.friendsDetailsWithoutScore);
+							//Go on to the scores
+							string query = "/app/scores?fields=score,user.limit("+SocialController.instance.scoreQueryMaxFriendNumber+")";
+							FB.API(query, HttpMethod.GET, GetScoresCallbackSequental);// get score of users and their friends
 						}
 					});
 				}
@@ -354,19 +359,20 @@ public static class FBGraph {
 	//Loads the profile picture of a user directly by their ID
 	static void LoadFriendImgFromID(string userID, System.Action<Texture> callback)
 	{
-		// The callback runs only with a non-null texture. On an error or a missing texture it is
-		// never called.
+		// On an error or a missing texture the callback gets null.
 		FB.API(GraphUtil.GetPictureQuery(userID,128,128), HttpMethod.GET,
             (IGraphResult result) =>
             {
                 if (result.Error != null)
                 {
                     Debug.LogError(result.Error + ": for friend " + userID);
+                    callback(null);
                     return;
                 }
 
                 if (result.Texture == null)
                 {
+                    callback(null);
                     return;
                 }
                 callback(result.Texture);

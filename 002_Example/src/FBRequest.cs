@@ -53,7 +53,7 @@ public static class FBRequest
 		toUsers = new List<string>();
 		toUsers.Add("");
 		data = "{\"challenge_score\":"+10+"}";
-		FB.AppRequest(message, null, null, null, null, null, null, AppRequestCallback);
+		FB.AppRequest(message, null, null, null, null, data, title, AppRequestCallback);
     }
 
     private static void AppRequestCallback (IAppRequestResult result) {

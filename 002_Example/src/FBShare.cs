@@ -75,14 +75,13 @@ public  static class FBShare {
 			},formData);
 		} else {
 			// After the popup, the user is prompted for permission. On a grant this retries
-			// through the overload without a callback, so the caller's callback is never run on
-			// this path.
+			// with the same callback.
 			PopupScript.SetPopup("Prompting for Permissions.....",SocialController.instance.popUpPrefabPath,4f, () => {
 				//call this function again once we have the publish actions.
 				FBLogin.PromptForPublish(() => {	// prompt for publish permission
 					if(FBLogin.HavePublishActions)
 					{
-						PostScore(score);
+						PostScore(score, callback);
 					}
 				});
 			});

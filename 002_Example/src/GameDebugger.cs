@@ -45,6 +45,12 @@ public class GameDebugger : MonoBehaviour
 	/// </summary>
 	void Awake ()
     {
+        // A copy made when its scene loads again leaves the kept one and its log in place.
+        if (instance != null && instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         instance = this;
     }
 

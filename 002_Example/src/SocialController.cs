@@ -86,9 +86,14 @@ public class SocialController : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        // The instance is reassigned on every Awake. The stored best score is loaded into the
-        // static field here, before any scoring call, so RaiseScore and EndGame compare against
-        // the saved value and not against 0.
+        // A copy made when its scene loads again leaves the kept one in place. The stored best
+        // score is loaded into the static field here, before any scoring call, so RaiseScore and
+        // EndGame compare against the saved value and not against 0.
+        if (instance != null && instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         instance = this;
 
         if (!PlayerPrefs.HasKey("HighScoreFB"))

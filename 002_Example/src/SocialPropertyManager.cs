@@ -92,7 +92,9 @@ public class SocialPropertyManager : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
-		instance = this;
+		// The kept instance stays when a copy comes with its scene again.
+		if (instance == null)
+			instance = this;
 		
 	}
 	

@@ -55,7 +55,8 @@ namespace Facebook.Unity
     /// <summary>The in-memory graph: the user who logs in, friends the host or a test adds, posted scores.</summary>
     public static class SocialGraph
     {
-        public class User { public string id, name; }
+        /// <summary>A person in the graph; picture is the URL of their profile picture (blank.png when unset).</summary>
+        public class User { public string id, name, picture; }
         public static User Me = new User { id = "1000", name = "Stand In Player" };
         public static readonly List<User> Friends = new List<User>();
         public static readonly Dictionary<string, int> Scores = new Dictionary<string, int>();
@@ -111,13 +112,13 @@ namespace Facebook.Unity
             if (callback != null) callback(r);
         }
 
-        static Dictionary<string, object> Picture()
+        static Dictionary<string, object> Picture(string url)
         {
-            return new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", SocialGraph.PictureUrl }, { "is_silhouette", true } } } };
+            return new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", url }, { "is_silhouette", true } } } };
         }
         static Dictionary<string, object> Person(SocialGraph.User u)
         {
-            return new Dictionary<string, object> { { "id", u.id }, { "first_name", u.name }, { "picture", Picture() } };
+            return new Dictionary<string, object> { { "id", u.id }, { "first_name", u.name }, { "picture", Picture(u.picture ?? SocialGraph.PictureUrl) } };
         }
 
         static Result Graph(string query, HttpMethod method, IDictionary<string, string> formData)
