@@ -533,7 +533,6 @@ public static class Scenes
         scroll.to = new Vector3(-700, 0, 0);
         scroll.speed = 40;
         scroll.delay_from_start = 0f;
-        scroll.delay_from_end = 0f;
         scroll.OnFinishOnceCycle = new TweenPosition.TweenPositionEvent();
         scroll.OnFinishOnceCycle.AddListener(news.ShuffleNews);
         Image alert = Img("NewsAlert", canvas);

@@ -102,12 +102,44 @@ public class TweenModeTests : EngineTest
         });
     }
 
-    [Fact]
-    public void OnceStopsAtTheTarget()
+    TweenScale Scale(TweenMode mode)
     {
-        TweenScale t = Make<TweenScale>(s => { s.mode = TweenMode.once; s.transform_space = TransformMode.normalLocal; s.from = Vector3.one; s.to = new Vector3(2, 2, 2); });
-        Host.Wait(8f);
-        Assert.True(Vector3.Distance(t.transform.localScale, new Vector3(2, 2, 2)) < 0.1f);
+        return Make<TweenScale>(s => { s.mode = mode; s.transform_space = TransformMode.normalLocal; s.from = Vector3.one; s.to = new Vector3(2, 2, 2); });
+    }
+
+    [Fact]
+    public void OnceStopsAtTheTargetAndEveryModeRunsAgainWhenReenabled()
+    {
+        TweenScale scale = Scale(TweenMode.once), pingpongOnce = Scale(TweenMode.pingpongOnce);
+        TweenPosition position = Position(TweenMode.once, 0f);
+        TweenRotate rotation = Make<TweenRotate>(r => { r.mode = TweenMode.once; r.to = new Vector3(0, 0, 90); r.delay_from_start = 0f; });
+        for (int run = 0; run < 2; run++)
+        {
+            Host.Wait(8f);
+            Assert.True(Vector3.Distance(scale.transform.localScale, new Vector3(2, 2, 2)) < 0.1f);
+            Assert.True(pingpongOnce.transform.localScale.x < 1.1f);
+            Assert.True(position.transform.localPosition.x > 99f);
+            Assert.InRange(rotation.transform.localRotation.eulerAngles.z, 85f, 95f);
+            foreach (MonoBehaviour t in new MonoBehaviour[] { scale, pingpongOnce, position, rotation }) { t.enabled = false; t.enabled = true; }
+        }
+    }
+
+    [Fact]
+    public void PingpongRotationTurnsSmoothlyAndAlikeToANegativeTargetAndFromAnotherStartRotation()
+    {
+        TweenRotate negative = Make<TweenRotate>(r => { r.mode = TweenMode.pingpong; r.to = new Vector3(0, 0, -90); r.delay_from_start = 0f; });
+        TweenRotate authored = Make<TweenRotate>(r => { r.mode = TweenMode.pingpong; r.to = new Vector3(0, 0, 90); r.delay_from_start = 0f; r.transform.localRotation = Quaternion.Euler(0, 0, 45); });
+        Quaternion b = authored.transform.localRotation;
+        float biggestStep = 0f, biggestMirrorGap = 0f;
+        for (int i = 0; i < 600; i++)
+        {
+            Host.Frame();
+            biggestStep = Mathf.Max(biggestStep, Quaternion.Angle(b, authored.transform.localRotation));
+            b = authored.transform.localRotation;
+            biggestMirrorGap = Mathf.Max(biggestMirrorGap, Quaternion.Angle(negative.transform.localRotation, Quaternion.Euler(0, 0, -b.eulerAngles.z)));
+        }
+        Assert.True(biggestStep < 10f, "step " + biggestStep);
+        Assert.True(biggestMirrorGap < 1f, "mirror gap " + biggestMirrorGap);
     }
 
     [Fact]

@@ -290,6 +290,7 @@ public class TutorialSceneTests : GameTest
     {
         Start(Scenes.Tutorial);
         Rigidbody ball = PlayToTheSwipe();
+        Assert.InRange(TutorialGameController.instance.spinAmountOnThisBall, 16f, 18f);
         Run("hit Shot:3");
         Vector3 before = ball.velocity;
         Run("hit Bat");

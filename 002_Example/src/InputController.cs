@@ -157,9 +157,8 @@ public class InputController : MonoBehaviour
 
         #region Spin
         // Straight up (90°) gives no spin. At 45° the spin is (90-45)*0.67 = 30.15, which
-        // normalizes to 0.5. An angle of exactly 0 matches neither branch and leaves the previous
-        // spin.
-        if (angle > 0 && angle <= 90f)
+        // normalizes to 0.5.
+        if (angle >= 0 && angle <= 90f)
         {
             GameController.instance.spinAmountOnThisBall = 90f - angle;
             GameController.instance.spinAmountOnThisBall *= 0.67f;

@@ -71,7 +71,7 @@ public class TutorialInputController : MonoBehaviour
             mouseDeltas.Clear();
             timeInit = Time.realtimeSinceStartup;
 
-            inputStart = false;
+            inputStart = true;
         }
         
         inputListened = false;
@@ -80,8 +80,9 @@ public class TutorialInputController : MonoBehaviour
         {
             if (Input.GetMouseButton(0))
             {
-                // Reached only when the button was already held as this component was enabled:
-                // that frame restarts the timing and records a position instead of adding a delta.
+                // Reached on the press frame, or when the button was already held as this component
+                // was enabled: that frame restarts the timing and records a position instead of
+                // adding a delta.
                 if (inputStart)
                 {
                     timeInit = Time.realtimeSinceStartup;
@@ -129,7 +130,7 @@ public class TutorialInputController : MonoBehaviour
         vec.x /= Screen.width;
         vec.y /= Screen.height;
 
-        // In degrees from -180 to 180, where 90 is straight up. An angle of 0 or below leaves the
+        // In degrees from -180 to 180, where 90 is straight up. An angle below 0 leaves the
         // previous spin unchanged.
         float angle = Mathf.Atan2(vec.y, vec.x);
         angle = (180.0f / Mathf.PI) * angle;
@@ -143,7 +144,7 @@ public class TutorialInputController : MonoBehaviour
         float speedVec = dist / timeDist;
 
         // For example, 60° gives (90 - 60) * 0.67 = 20.1, and 120° gives -20.1.
-        if (angle > 0 && angle <= 90)
+        if (angle >= 0 && angle <= 90)
         {
             TutorialGameController.instance.spinAmountOnThisBall = 90f - angle;
             TutorialGameController.instance.spinAmountOnThisBall *= 0.67f;

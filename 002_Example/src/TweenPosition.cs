@@ -90,6 +90,8 @@ public class TweenPosition : MonoBehaviour, ITweens {
     /// </summary>
     void OnDisable()
     {
+        // Pingpong turns swap the endpoints; the next enable starts from those set at the start.
+        from = pos_from; to = pos_to;
         setTrans(from);
         StopTween();
     }
@@ -158,7 +160,7 @@ public class TweenPosition : MonoBehaviour, ITweens {
         else
         {
             // Swaps the public endpoints in place, so the inspector values change direction after
-            // each pingpong turn.
+            // each pingpong turn until OnDisable puts them back.
             from = from + to;
             to = from - to;
             from = from - to;
@@ -219,9 +221,9 @@ public class TweenPosition : MonoBehaviour, ITweens {
                 else if (mode == TweenMode.loop)
                 {
                     setTrans(Vector3.MoveTowards(getTrans(), to, speed * ft_speed_multiplier * Time.deltaTime));
-                    if (V3Equal(getTrans(), to) && IsHalfWayDone(from, getTrans(), to))
+                    if (V3Equal(getTrans(), to) && IsHalfWayDone(from, getTrans(), to) && !is_swap_funcion_called)
                     {
-                        // Invoked with no null check; the event field must be assigned.
+                        // Invoked once a cycle, with no null check; the event field must be assigned.
                         OnFinishOnceCycle.Invoke();
                         swapFromTwo();
                     }
@@ -256,6 +258,8 @@ public class TweenPosition : MonoBehaviour, ITweens {
         is_pingpong_at_end = false;
         // Clears any pending swap so a restart does not carry over an end delay.
         resetSwapCallFunc();
+        is_movement_done = false;
+        is_first_move = true;
 
         pos_from = from;
         pos_to = to;

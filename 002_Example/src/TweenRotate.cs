@@ -125,6 +125,8 @@ public class TweenRotate : MonoBehaviour, ITweens {
     /// </summary>
     void OnDisable()
     {
+        // Pingpong turns swap the endpoints; the next enable starts from those set at the start.
+        from = pos_from; to = pos_to;
         setTrans(qt_from);
         StopTween();
     }
@@ -175,9 +177,8 @@ public class TweenRotate : MonoBehaviour, ITweens {
         if (mode == TweenMode.pingpong || mode == TweenMode.pingpongOnce)
         {
 
-            // Compares raw eulerAngles, 0..360, against pos_to without range conversion, so
-            // negative targets rarely match here.
-            if (V3Equal(getTrans().eulerAngles, pos_to))
+            // Compares the range-converted angles, so negative targets match too.
+            if (V3Equal(getTransEUler(), pos_to))
             {
                 ft_temp_delay_from_end = 0;
             }
@@ -185,13 +186,12 @@ public class TweenRotate : MonoBehaviour, ITweens {
             {
                 if (transform_space == TransformMode.normalLocal)
                 {
-                    // When not at the target, the rotation snaps back to the value captured in
-                    // Awake.
-                    transform.localRotation = cachedRotation;
+                    // At the start side, the rotation snaps onto that end.
+                    transform.localRotation = qt_to;
                 }
                 else
                 {
-                    GetComponent<RectTransform>().localRotation = cachedRotation;
+                    GetComponent<RectTransform>().localRotation = qt_to;
                 }
             }
         }
@@ -328,6 +328,8 @@ public class TweenRotate : MonoBehaviour, ITweens {
         SetupDelayEnd();
         is_pingpong_at_end = false;
         resetSwapCallFunc();
+        is_movement_done = false;
+        is_first_move = true;
 
         pos_from = from;
         pos_to = to;

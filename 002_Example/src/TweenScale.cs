@@ -133,6 +133,8 @@ public class TweenScale : MonoBehaviour, ITweens
 	
 	void OnDisable()
 	{
+		// Pingpong turns swap the endpoints; the next enable starts from those set at the start.
+		from = scl_from; to = scl_to;
 		setTrans (from);
 		
 		StopTween ();
@@ -199,8 +201,8 @@ public class TweenScale : MonoBehaviour, ITweens
 	
 	private void swap()
 	{ 
-		// Other modes exchange the public from and to, so a later OnEnable or StartTween starts at
-		// the end last reached.
+		// Other modes exchange the public from and to, so a StartTween while enabled starts at the
+		// end last reached; OnDisable puts them back.
 		if (mode == TweenMode.loop) 
 		{
 			 // Loop snaps back and waits delay_from_start again before each pass.
@@ -288,8 +290,7 @@ public class TweenScale : MonoBehaviour, ITweens
 				#region NONE
 				case TweenMode.once: 
 				{
-					// Nothing clears is_movement_done, so mode once moves to the to value once and
-					// then stops.
+					// Mode once moves to the to value and stops until StartTween runs again.
 					transform.localScale = Vector3.MoveTowards(transform.localScale, to, speed * ft_speed_multiplier * Time.deltaTime);
 					if(V3Equal(transform.localScale, to)==true) 
 					{
@@ -320,8 +321,7 @@ public class TweenScale : MonoBehaviour, ITweens
 						IsHalfWayDone(from, transform.localScale, to) == true 
 						&& is_first_move == true) 
 					{
-						// StartTween does not reset this, so the return trip ends without another
-						// swap.
+						// Reset by StartTween, so the return trip ends without another swap.
 						is_first_move = false;
 						swapFromTwo();
 					}
@@ -356,6 +356,8 @@ public class TweenScale : MonoBehaviour, ITweens
 		is_pingpong_at_end = false;	
 		
 		resetSwapCallFunc ();
+		is_movement_done = false;
+		is_first_move = true;
 		
 		scl_from = from;
 		// swapFromTwo compares against scl_to, the destination at start, not the swapped to.
