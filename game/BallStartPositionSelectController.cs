@@ -76,20 +76,20 @@ public class BallStartPositionSelectController : MonoBehaviour
     public void UpdateBallStartPositionRelatedInformation()
     {
 
-        UIcontroller uICSC = UIcontroller.instance;
+        UIcontroller ui = UIcontroller.instance;
         if (ballStartMode == BallStartPositionMode.overTheWicket)
         {
             BallThrowByScript.instance.ball.transform.position = overTheWicketPos.position;
 
-            uICSC.overWicketPosIMG.color = uICSC.selectedColor;
-            uICSC.roundWicketPosIMG.color = uICSC.unselectedColor;
+            ui.overWicketPosIMG.color = ui.selectedColor;
+            ui.roundWicketPosIMG.color = ui.unselectedColor;
         }
         else
         {
             BallThrowByScript.instance.ball.transform.position = roundTheWicketPos.position;
 
-            uICSC.overWicketPosIMG.color =  uICSC.unselectedColor;
-            uICSC.roundWicketPosIMG.color = uICSC.selectedColor;
+            ui.overWicketPosIMG.color =  ui.unselectedColor;
+            ui.roundWicketPosIMG.color = ui.selectedColor;
         }
 
         ballPositionSelected =  BallThrowByScript.instance.ball.transform.position;

@@ -93,9 +93,9 @@ public class ControllerTargetVS : MonoBehaviour {
         CurrentOpponent = GameController.currentRound.GetOpponentIndex();
         SetTargetInformation();
         // Each child image of img_opponent supplies the sprite for one opponent index.
-        foreach (Transform child1 in img_opponent.gameObject.transform)
+        foreach (Transform child in img_opponent.gameObject.transform)
         {
-            lst_img_opponets.Add(child1.GetComponent<Image>());
+            lst_img_opponets.Add(child.GetComponent<Image>());
         }
         target = new Target();
         target.nt_index_opponent = 0;

@@ -418,12 +418,12 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public static int GetUnlockedLevelNumber()
 	{
-		int num = 1;
+		int unlockedLevel = 1;
 		for (int i = 0; i < GameController.allRounds.Count; i++)
 		{
 			if (PlayerPrefs.GetString(GameController.allRounds[i].roundName + "-WINKEY", string.Empty) == "WON")
 			{
-				num++;
+				unlockedLevel++;
 			}
 			else
 			{
@@ -431,7 +431,7 @@ public class GameManager : MonoBehaviour
 			}
 		}
 
-		return num;
+		return unlockedLevel;
 	}
 
 	/// <summary>

@@ -67,8 +67,8 @@ public class MainMenuUIcontroller : MonoBehaviour
                 {
                     if (OnFinishCheckingOfUserExistance != null)
                     {
-                        RegisteredUserDetails rD = CricketUtility.GetUserDetailsOnCheckURL(www.text);
-                        OnFinishCheckingOfUserExistance(CheckUserStatus.userFound, www.text, rD);
+                        RegisteredUserDetails userDetails = CricketUtility.GetUserDetailsOnCheckURL(www.text);
+                        OnFinishCheckingOfUserExistance(CheckUserStatus.userFound, www.text, userDetails);
                     }
                 }
             }

@@ -16,14 +16,14 @@ public partial class PrefabLooping : MonoBehaviour
     public virtual void Burst()
     {
         if (!this.gameObject.active) return;
-        GameObject targetPosition = null;
+        GameObject effect = null;
         Vector3 spawnPosition = this.transform.position;
         // Each axis is offset independently, so spawns fill a cube of half-width positionFactor.
         spawnPosition.x += UnityEngine.Random.Range(-positionFactor, positionFactor);
         spawnPosition.y += UnityEngine.Random.Range(-positionFactor, positionFactor);
         spawnPosition.z += UnityEngine.Random.Range(-positionFactor, positionFactor);
-        targetPosition = Instantiate(FXLoop, spawnPosition, this.transform.rotation);
-        Destroy(targetPosition.gameObject, killtime);
+        effect = Instantiate(FXLoop, spawnPosition, this.transform.rotation);
+        Destroy(effect, killtime);
     }
 
     public virtual void Main()

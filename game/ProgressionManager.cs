@@ -24,7 +24,7 @@ public class ProgressionManager : MonoBehaviour {
     // Use this for initialization
     void Start ()
     {
-        int countryNum = GameManager.GetUnlockedLevelNumber();
+        int unlockedLevel = GameManager.GetUnlockedLevelNumber();
         AllStadiums = new GameObject[StadiumObject.childCount];
         for (int i = 0; i < StadiumObject.childCount; i++)
         {
@@ -34,28 +34,28 @@ public class ProgressionManager : MonoBehaviour {
         int stadiumNum = 0;
         // Four levels per stadium, rounded up, then made zero-based. Levels 1–4 give stadium 0,
         // level 5 gives 1 and level 8 gives 1.
-        if (countryNum % 4 == 0)
+        if (unlockedLevel % 4 == 0)
         {
-            stadiumNum = (countryNum / 4);
+            stadiumNum = (unlockedLevel / 4);
         }
         else
         {
-            stadiumNum = (countryNum / 4) + 1;
+            stadiumNum = (unlockedLevel / 4) + 1;
         }
 
         //set maximum unlocked stadium 
         stadiumNum--;
         
-        int newCountryNum = stadiumNum;
+        int cappedStadiumNum = stadiumNum;
         // Capped at 6 for colouring and selection, while matchController still gets the uncapped
         // value.
-        if(newCountryNum >= 6)
+        if(cappedStadiumNum >= 6)
         {
-            newCountryNum = 6;
+            cappedStadiumNum = 6;
         }
 
-        SetStadiumNumber(newCountryNum);
-        matchController.SetRoundValue(countryNum, stadiumNum);
+        SetStadiumNumber(cappedStadiumNum);
+        matchController.SetRoundValue(unlockedLevel, stadiumNum);
     }
     
 

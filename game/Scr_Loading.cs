@@ -71,8 +71,8 @@ public class Scr_Loading : MonoBehaviour {
             // fills in about 5 seconds.
             if (is_fully_loaded==false && UnityEngine.Random.Range(0f, 1f) < 0.1)
             {
-                float f1 = UnityEngine.Random.Range(0.02f, 0.05f);
-                this.ft_loaded += f1;
+                float step = UnityEngine.Random.Range(0.02f, 0.05f);
+                this.ft_loaded += step;
 
                 // Clamped to exactly 1. is_fully_loaded stops further steps and makes this block
                 // run once.

@@ -129,17 +129,17 @@ public class SocialPropertyManager : MonoBehaviour
 	/// <param name="ID">ID.</param>
 	public bool HasUserFoundByID(string ID)
 	{
-		bool flag = false;
+		bool found = false;
 		// This is a linear scan that stops at the first match. An empty list gives false.
 		foreach (SocialIdentity si in friends)
 		{
 			if (si.userID == ID)
 			{
-				flag = true;
+				found = true;
 				break;
 			}
 		}
-		return flag;
+		return found;
 	}
 
 	/// <summary>
@@ -151,23 +151,23 @@ public class SocialPropertyManager : MonoBehaviour
 	{
 		// This returns false both when no entry has this ID and when the first entry with it has
 		// no picture.
-		bool flag = false;
+		bool hasPicture = false;
 		foreach (SocialIdentity si in friends)
 		{
 			if (si.userID == ID)
 			{
 				if (si.profilePic == null)
 				{
-					flag = false;
+					hasPicture = false;
 				}
 				else
 				{
-					flag = true;
+					hasPicture = true;
 				}
 				break;
 			}
 		}
-		return flag;
+		return hasPicture;
 	}
 
 	/// <summary>
@@ -220,7 +220,7 @@ public class SocialPropertyManager : MonoBehaviour
 	/// </summary>
 	public void PlayerFriendJoin()
 	{
-		bool flag = false;
+		bool playerListed = false;
 		foreach (SocialIdentity si in friends)
 		{
 			// If the player is already listed, the player's fields are copied into that entry.
@@ -233,13 +233,13 @@ public class SocialPropertyManager : MonoBehaviour
 				si.profilePic = player.profilePic;
 				si.score = player.score;
 				si.userID = player.userID;
-				flag = true;
+				playerListed = true;
 				break;
 			}
 			else continue;
 			
 		}
-		if (!flag)
+		if (!playerListed)
 		{
 			// Otherwise the player object itself is added, not a copy, so later changes to player
 			// show through this entry. The list is sorted only on this add.

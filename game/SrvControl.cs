@@ -151,10 +151,10 @@ public class SrvControl : MonoBehaviour
         string para = @"</"+str_sp_users+">";
         string[] lines_data_packets = System.Text.RegularExpressions.Regex.Split(webOutput, para);
         // Counts down so the loop stops before the trailing chunk after the last closing tag.
-        int Kalam_length = lines_data_packets.Length;
+        int chunksLeft = lines_data_packets.Length;
         foreach (string line in lines_data_packets)
         {
-            if ((--Kalam_length)<= 0)
+            if ((--chunksLeft)<= 0)
             {
                 break;
             }

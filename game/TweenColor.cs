@@ -66,8 +66,8 @@ public class TweenColor : MonoBehaviour, ITweens{
 
     Vector3 getTrans()
     {
-        Color currer = uiElem.color;
-        Vector3 vcolor = new Vector3(currer.r, currer.g, currer.b);
+        Color current = uiElem.color;
+        Vector3 vcolor = new Vector3(current.r, current.g, current.b);
 
         return  vcolor;
     }

@@ -72,11 +72,11 @@ public class TweenRotate : MonoBehaviour, ITweens {
 
     Vector3 getTransEUler()
     {
-        Vector3 test = getTrans().eulerAngles;
+        Vector3 euler = getTrans().eulerAngles;
         // Shifts each Euler component by 360 to lie near the from-to range, since eulerAngles
         // reports 0..360. Example: from -30, to 30, reading 350 becomes -10.
-        test = new Vector3(rangeConverter(test.x, pos_from.x, pos_to.x), rangeConverter(test.y, pos_from.y, pos_to.y), rangeConverter(test.z, pos_from.z, pos_to.z));
-        return test;
+        euler = new Vector3(rangeConverter(euler.x, pos_from.x, pos_to.x), rangeConverter(euler.y, pos_from.y, pos_to.y), rangeConverter(euler.z, pos_from.z, pos_to.z));
+        return euler;
     }
 
     /// <summary>
