@@ -19,7 +19,7 @@ public class Coroutiner
         //Coroutiner will generate a seperate gameobject for the coroutine
         GameObject cdGameObject = new GameObject("Coroutiner");
         //adds the instance component that runs the coroutine to the gameobject
-        CoroutinerInstance cdInstance = cdGameObject.AddComponent(typeof(CoroutinerInstance)) as CoroutinerInstance;
+        CoroutinerInstance cdInstance = cdGameObject.AddComponent<CoroutinerInstance>();
         // Each call builds its own GameObject. CoroutinerInstance keeps it across scene loads and
         // destroys it when the routine ends, so callers need no MonoBehaviour of their own.
         return cdInstance.ProcessWork(iterationResult);

@@ -60,7 +60,7 @@ public class CricketUtility : MonoBehaviour
                 dataIsValid = false;
             }
 
-            if (!System.Int32.TryParse(dataChunks[4].ToString(), out userDetails.score))
+            if (!System.Int32.TryParse(dataChunks[4], out userDetails.score))
             {
                 dataIsValid = false;
             }

@@ -159,11 +159,10 @@ public class GameController : MonoBehaviour
         InitOnEveryMatch();
         // InitOnEveryMatch runs first and zeroes the round counters and both timers. The game-wide
         // totals are zeroed after it.
-        int zero = 0;
-        totalOverCount = zero;
-        ballCount = zero;
-        wicketLostCount = zero;
-        runCount = zero;
+        totalOverCount = 0;
+        ballCount = 0;
+        wicketLostCount = 0;
+        runCount = 0;
 
         totalRoundPlayed = 0;
     }
@@ -171,12 +170,11 @@ public class GameController : MonoBehaviour
     void InitOnEveryMatch()
     {
         InitOnEveryBall();
-        int zero = 0;
-        overCountOnThisRound = zero;
-        ballOnThisRoundCount = zero;
-        wicketLostCountOnThisRound = zero;
-        runCountOnThisRound = zero;
-        numOfWidesOnThisRound=numOfSixsOnThisRound = numOfFoursOnThisRound = zero;
+        overCountOnThisRound = 0;
+        ballOnThisRoundCount = 0;
+        wicketLostCountOnThisRound = 0;
+        runCountOnThisRound = 0;
+        numOfWidesOnThisRound=numOfSixsOnThisRound = numOfFoursOnThisRound = 0;
 
         totalElapsedTime =elapsedTimeInThisRound = 0;
     }

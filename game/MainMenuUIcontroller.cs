@@ -100,7 +100,7 @@ public class MainMenuUIcontroller : MonoBehaviour
 
     void InActiveAllButtons()
     {
-        Button[] allButtons = (Button[])FindObjectsOfType(typeof(Button));
+        Button[] allButtons = FindObjectsOfType<Button>();
         for (int i = 0; i < allButtons.Length; i++)
         {
             if (allButtons[i].gameObject.activeInHierarchy)

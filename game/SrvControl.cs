@@ -114,26 +114,23 @@ public class SrvControl : MonoBehaviour
             LeaderboardEntry entry = new LeaderboardEntry();
             //Now Parse the Name
             string pattern_name = @"(?<=name"": "")(.*)(?="")";
-            string input_txt_name = line;
-            foreach (Match m_name in Regex.Matches(input_txt_name, pattern_name))
+            foreach (Match m_name in Regex.Matches(line, pattern_name))
             {
                 entry.name = m_name.Value;
             }
             //Now Parse the No
             string pattern_no = @"(?<=no"": "")(.*)(?="")";
-            string input_txt_no = line;
-            foreach (Match m_no in Regex.Matches(input_txt_no, pattern_no))
+            foreach (Match m_no in Regex.Matches(line, pattern_no))
             {
                 entry.phone = m_no.Value;
             }
 
             //Now Parse the Score
             string pattern_score = @"(?<=score"": "")(.*)(?="")";
-            string input_txt_score = line;
-            foreach (Match m_score in Regex.Matches(input_txt_score, pattern_score))
+            foreach (Match m_score in Regex.Matches(line, pattern_score))
             {
                 // A score that fails to parse leaves the entry at 0.
-                int.TryParse(m_score.Value.ToString(), out entry.score);
+                int.TryParse(m_score.Value, out entry.score);
             }
 
             ldb.leaderboard.Add(entry);
@@ -161,25 +158,22 @@ public class SrvControl : MonoBehaviour
             LeaderboardEntry entry = new LeaderboardEntry();
             //Now Parse the Name
             string pattern_name = @"(?<=name>)(.*)(?=</name)";
-            string input_txt_name = line;
-            foreach (Match m_name in Regex.Matches(input_txt_name, pattern_name))
+            foreach (Match m_name in Regex.Matches(line, pattern_name))
             {
                 entry.name = m_name.Value;
             }
             //Now Parse the No
             string pattern_no = @"(?<=no>)(.*)(?=</no)";
-            string input_txt_no = line;
-            foreach (Match m_no in Regex.Matches(input_txt_no, pattern_no))
+            foreach (Match m_no in Regex.Matches(line, pattern_no))
             {
                 entry.phone = m_no.Value;
             }
 
             //Now Parse the Score
             string pattern_score = @"(?<=score>)(.*)(?=</score)";
-            string input_txt_score = line;
-            foreach (Match m_score in Regex.Matches(input_txt_score, pattern_score))
+            foreach (Match m_score in Regex.Matches(line, pattern_score))
             {
-                int.TryParse(m_score.Value.ToString(), out entry.score);
+                int.TryParse(m_score.Value, out entry.score);
             }
 
             ldb.leaderboard.Add(entry);
@@ -267,7 +261,7 @@ public class SrvControl : MonoBehaviour
                 //--For Name 1
                 entry.name = res[1];
                 //--For Score 1
-                int.TryParse(res[2].ToString(), out entry.score);
+                int.TryParse(res[2], out entry.score);
 
                 ldb.leaderboard.Add(entry);
             }

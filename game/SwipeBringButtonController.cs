@@ -113,8 +113,8 @@ public class SwipeBringButtonController : MonoBehaviour
 		totalDelta.z = 0;
 
 		//normalize between 0 and 1
-		totalDelta.x = (totalDelta.x * 1.0f) / Screen.width;
-		totalDelta.y = (totalDelta.y * 1.0f) / Screen.height;
+		totalDelta.x = totalDelta.x / Screen.width;
+		totalDelta.y = totalDelta.y / Screen.height;
 
 		bool validFlag = false;
 		//condition formulation

@@ -56,7 +56,6 @@ public class TutorialBallStartPositionSelectController : MonoBehaviour {
 	/// the ball back there.
 	/// </summary>
 	public void UpdateBallStartPositionRelatedInformation() {
-		TutorialUIController ui = TutorialUIController.instance;
 		if(ballStartMode == BallStartPositionMode.overTheWicket) {
 			TutorialBallThrowByScript.instance.ball.transform.position = overTheWicketPos.position;
 		}

@@ -98,8 +98,7 @@ public class TweenColor : MonoBehaviour, ITweens{
 
     public float GetV3Distance(Vector3 a, Vector3 b)
     {
-        float comp = Vector3.SqrMagnitude((a - b));
-        return comp;
+        return Vector3.SqrMagnitude(a - b);
 
     }
 

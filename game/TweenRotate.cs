@@ -153,9 +153,8 @@ public class TweenRotate : MonoBehaviour, ITweens {
 
     public float GetV3Distance(Vector3 a, Vector3 b)
     {
-        float comp = Mathf.Sqrt(((a.x - b.x) * (a.x - b.x)
+        return Mathf.Sqrt(((a.x - b.x) * (a.x - b.x)
          + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z)));
-        return comp;
 
     }
 

@@ -37,13 +37,6 @@ namespace UnityEngine
         }
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Instantiate(original, position, rotation); }
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            List<Component> found = Engine.SceneComponents().Where(c => type.IsInstanceOfType(c)).ToList();
-            Array arr = Array.CreateInstance(type, found.Count);
-            for (int i = 0; i < found.Count; i++) arr.SetValue(found[i], i);
-            return (Object[])arr;
-        }
         public static T[] FindObjectsOfType<T>() where T : Object { return Engine.SceneComponents().OfType<T>().ToArray(); }
         public static T FindObjectOfType<T>() where T : Object { return Engine.SceneComponents().OfType<T>().FirstOrDefault(); }
     }
