@@ -92,11 +92,11 @@ public class MatchesController : MonoBehaviour
     public void MatchList_CloseButton()
     {
         allMatches[CurrentMatch].GetComponent<Animator>().SetBool("Show", false);
-        Invoke("TuronOffCurrentPanel", 1);
+        Invoke("TurnOffCurrentPanel", 1);
         BGImage.GetComponent<Animator>().SetBool("Show", false);
     }
 
-    void TuronOffCurrentPanel()
+    void TurnOffCurrentPanel()
     {
         allMatches[CurrentMatch].SetActive(false);
     }

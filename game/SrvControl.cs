@@ -213,7 +213,7 @@ public class SrvControl : MonoBehaviour
                 {
                     case Mood_Parse.md_normal:
                         {
-                            getSpitPlainText(www.text);
+                            getSplitPlainText(www.text);
                             break;
                         }
                     case Mood_Parse.md_xml:
@@ -237,7 +237,7 @@ public class SrvControl : MonoBehaviour
 
 //--------------------------------------------------------
 
-    private void getSpitPlainText(string str_complete_text) 
+    private void getSplitPlainText(string str_complete_text) 
     { 
         // Empty input still reports success, with a fresh empty leaderboard.
         if (str_complete_text == string.Empty || str_complete_text == null)

@@ -70,7 +70,7 @@ public class TweenRotate : MonoBehaviour, ITweens {
     }
 
 
-    Vector3 getTransEUler()
+    Vector3 getTransEuler()
     {
         Vector3 euler = getTrans().eulerAngles;
         // Shifts each Euler component by 360 to lie near the from-to range, since eulerAngles
@@ -177,7 +177,7 @@ public class TweenRotate : MonoBehaviour, ITweens {
         {
 
             // Compares the range-converted angles, so negative targets match too.
-            if (V3Equal(getTransEUler(), pos_to))
+            if (V3Equal(getTransEuler(), pos_to))
             {
                 ft_temp_delay_from_end = 0;
             }
@@ -266,7 +266,7 @@ public class TweenRotate : MonoBehaviour, ITweens {
             {
 
                 float dist_ftt = GetV3Distance(from,to);
-                float dist_itt = GetV3Distance(getTransEUler(),to);
+                float dist_itt = GetV3Distance(getTransEuler(),to);
                 float str = 1;
                 float val = (((dist_ftt - dist_itt) /dist_ftt)*str);
                 // Overrides the computed ratio; the lines above only matter if from equals to,
@@ -279,7 +279,7 @@ public class TweenRotate : MonoBehaviour, ITweens {
                     // Writes transform.localRotation directly whatever transform_space says.
                     transform.localRotation = Quaternion.Slerp(transform.localRotation, qt_to, (speed * Time.deltaTime*val));
 
-                    if (V3Equal(getTransEUler(), to))
+                    if (V3Equal(getTransEuler(), to))
                     {
                         is_movement_done = true;
                     }
@@ -287,7 +287,7 @@ public class TweenRotate : MonoBehaviour, ITweens {
                 else if (mode == TweenMode.loop)
                 {
                     transform.localRotation = Quaternion.Slerp(transform.localRotation, qt_to, (speed * ft_speed_multiplier * Time.deltaTime * val));
-                    if (V3Equal(getTransEUler(), to) && IsHalfWayDone(from, getTransEUler(), to))
+                    if (V3Equal(getTransEuler(), to) && IsHalfWayDone(from, getTransEuler(), to))
                     {
                         swapFromTwo();
                     }
@@ -296,7 +296,7 @@ public class TweenRotate : MonoBehaviour, ITweens {
                 else if (mode == TweenMode.pingpongOnce)
                 {
                     transform.localRotation = Quaternion.Slerp(transform.localRotation, qt_to, (speed * ft_speed_multiplier * Time.deltaTime * val));
-                    if (V3Equal(getTransEUler(), to) && IsHalfWayDone(from, getTransEUler(), to) && is_first_move)
+                    if (V3Equal(getTransEuler(), to) && IsHalfWayDone(from, getTransEuler(), to) && is_first_move)
                     {
                         is_first_move = false;
                         swapFromTwo();
@@ -306,7 +306,7 @@ public class TweenRotate : MonoBehaviour, ITweens {
                 {
                     transform.localRotation = Quaternion.Slerp(transform.localRotation, qt_to, (speed * ft_speed_multiplier * Time.deltaTime * val));
 
-                    if (V3Equal(getTransEUler(), to) && IsHalfWayDone(from, getTransEUler(), to))
+                    if (V3Equal(getTransEuler(), to) && IsHalfWayDone(from, getTransEuler(), to))
                     {
                         swapFromTwo();
                     }
