@@ -226,10 +226,10 @@ public static class FBGraph {
 				}
 				else
 				{
-					GraphUtil.LoadImgFromURL(friendImgUrl,friendIdentity,  delegate (Texture pictureTexture2, SocialIdentity idTrail2) {
+					GraphUtil.LoadImgFromURL(friendImgUrl,friendIdentity,  delegate (Texture pictureTexture2, SocialIdentity idTrial2) {
 						if(pictureTexture2 != null)
 						{
-							idTrail2.profilePic = pictureTexture2;
+							idTrial2.profilePic = pictureTexture2;
 						}
 						// A picture that failed twice still counts; the scores phase tries it again by ID.
 						processRecord++;
